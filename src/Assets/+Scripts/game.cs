@@ -760,7 +760,7 @@ public partial class game : MonoBehaviour, IStoreListener
                 {// split the name
                     string[] words = args.purchasedProduct.definition.id.ToString().Split("_".ToCharArray());
                     int specialNo = Convert.ToInt32(words[1]);
-                    PlayerPrefs.SetInt("team_locked[" + words[1] + "]", 0);
+                    PlayerPrefs.SetInt("special_locked[" + words[1] + "]", 0);
                     special_locked[specialNo] = 0;
                     p_lock[specialNo].enabled = false;
                 }

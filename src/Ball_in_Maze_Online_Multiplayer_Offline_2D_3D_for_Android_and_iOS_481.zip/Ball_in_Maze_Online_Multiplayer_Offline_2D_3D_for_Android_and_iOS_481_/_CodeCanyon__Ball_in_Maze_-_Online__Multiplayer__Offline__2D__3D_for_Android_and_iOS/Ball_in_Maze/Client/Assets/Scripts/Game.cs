@@ -691,6 +691,8 @@ public partial class game : MonoBehaviour, IStoreListener
                     }
 
                     Do_Scoring_New();
+
+                    the_ref.pack_angle = skater[1][2].scoring_angle;
                 }
 
                 zoom = 0.12f * Mathf.Sqrt(Mathf.Pow(balls[0][0].transform.position.x - balls[1][2].transform.position.x, 2) +
