@@ -96,6 +96,7 @@ public partial class game : MonoBehaviour, IStoreListener {
 		p_hire_go.SetActive(part == 6);
 		if (part == 6) {
 			p_ic[6][0].enabled = true;
+			SetLockerRoomTeam();
 			SetSkaterPanel(team_index[0], locker_room_skater_next);
 		}
 	}
