@@ -10,43 +10,7 @@ public partial class game : MonoBehaviour {
 	private void BuildLevel() {
 		for (int t = 0; t < 2; t++) {
 			for (int x = 0; x < skaters; x++) {
-				balls[t][x] = new GameObject();
-				balls[t][x].name = "ball[" + t + "][" + x + "]";
-				skater[t][x] = balls[t][x].AddComponent<skatr>();
-				skater[t][x].rb = balls[t][x].AddComponent<Rigidbody>();
-				skater[t][x].sc = balls[t][x].AddComponent<SphereCollider>();
-				skater[t][x].ball_col = balls[t][x].AddComponent<collish>();
-				skater[t][x].ball_col.team = t;
-				skater[t][x].ball_col.number = x;
-				skater[t][x].team = t;
-				skater[t][x].other_team = 1 - t;
-				skater[t][x].skater_number = x;
-				skater[t][x].skater_index = t == 0 ? PlayerPrefs.GetInt("player_current[" + team_index[t] + "][" + x + "]", x) : x;
-				skater[t][x].team_index = team_index[t];
-				skater[t][x].venue_index = venue_index;
-				skater[t][x].auto = !(t == my_team && x == my_number);
-				skater[t][x].steer_amt = 1;
-				skater[t][x].skr_scale = SetScale(team_index[t], skater[t][x].skater_index);
-				skater[t][x].mass = skater[t][x].skr_scale;
-				skater[t][x].hair_style = RDLibrary.player_hair_style[team_index[t]][skater[t][x].skater_index];
-				skater[t][x].hair_color = RDLibrary.player_hair_color[team_index[t]][skater[t][x].skater_index];
-				skater[t][x].jersey_color = team_jersey[t];
-				skater[t][x].jersey_style = RDLibrary.player_jersey_style[team_index[t]];
-				skater[t][x].skin_color = RDLibrary.player_skin[team_index[t]][skater[t][x].skater_index];
-				skater[t][x].leg_style = RDLibrary.player_leg_wear[team_index[t]][skater[t][x].skater_index];
-				skater[t][x].leg_sock_color = RDLibrary.player_sock_type[team_index[t]][skater[t][x].skater_index];
-				// on the far straightaway, jammers behind the pack, going counter-clockwise
-				skater[t][x].start_vector = new Vector3(x == 0 ? 2.4f + t * 0.5f : 1.5f - (x - 1) * 0.6f - t * 0.3f, 0.5f, RDLibrary.venue_min_radius[venue_index] + 0.4f + ((x + t) % 2) * 0.6f);
-				balls[t][x].transform.position = skater[t][x].start_vector;
-				skater[t][x].BuildBody();
-				skater[t][x].sc.radius = skater[t][x].size * .08f;
-				skater[t][x].skr_y_down = skater[t][x].sc.radius;
-				skater[t][x].start_vector.y = skater[t][x].sc.radius;
-				skater[t][x].SetPlusOneMesh(team_index[t], team_jersey[t]);
-				if (!skater[t][x].auto) {
-					skater[t][x].AddCamera();
-					skater[t][x].cam_go.SetActive(false);
-				}
+				BuildSkater(t, x);
 			}
 		}
 		GameObject ref_go = new GameObject();
@@ -60,6 +24,46 @@ public partial class game : MonoBehaviour {
 		the_ref.pack_angle = skater[1][2].scoring_angle;
 	}
 
+	private void BuildSkater(int t, int x) {
+		balls[t][x] = new GameObject();
+		balls[t][x].name = "ball[" + t + "][" + x + "]";
+		skater[t][x] = balls[t][x].AddComponent<skatr>();
+		skater[t][x].rb = balls[t][x].AddComponent<Rigidbody>();
+		skater[t][x].sc = balls[t][x].AddComponent<SphereCollider>();
+		skater[t][x].ball_col = balls[t][x].AddComponent<collish>();
+		skater[t][x].ball_col.team = t;
+		skater[t][x].ball_col.number = x;
+		skater[t][x].team = t;
+		skater[t][x].other_team = 1 - t;
+		skater[t][x].skater_number = x;
+		skater[t][x].skater_index = t == 0 ? PlayerPrefs.GetInt("player_current[" + team_index[t] + "][" + x + "]", x) : x;
+		skater[t][x].team_index = team_index[t];
+		skater[t][x].venue_index = venue_index;
+		skater[t][x].auto = !(t == my_team && x == my_number);
+		skater[t][x].steer_amt = 1;
+		skater[t][x].skr_scale = SetScale(team_index[t], skater[t][x].skater_index);
+		skater[t][x].mass = skater[t][x].skr_scale;
+		skater[t][x].hair_style = RDLibrary.player_hair_style[team_index[t]][skater[t][x].skater_index];
+		skater[t][x].hair_color = RDLibrary.player_hair_color[team_index[t]][skater[t][x].skater_index];
+		skater[t][x].jersey_color = team_jersey[t];
+		skater[t][x].jersey_style = RDLibrary.player_jersey_style[team_index[t]];
+		skater[t][x].skin_color = RDLibrary.player_skin[team_index[t]][skater[t][x].skater_index];
+		skater[t][x].leg_style = RDLibrary.player_leg_wear[team_index[t]][skater[t][x].skater_index];
+		skater[t][x].leg_sock_color = RDLibrary.player_sock_type[team_index[t]][skater[t][x].skater_index];
+		// on the far straightaway, jammers behind the pack, going counter-clockwise
+		skater[t][x].start_vector = new Vector3(x == 0 ? 2.4f + t * 0.5f : 1.5f - (x - 1) * 0.6f - t * 0.3f, 0.5f, RDLibrary.venue_min_radius[venue_index] + 0.4f + ((x + t) % 2) * 0.6f);
+		balls[t][x].transform.position = skater[t][x].start_vector;
+		skater[t][x].BuildBody();
+		skater[t][x].sc.radius = skater[t][x].size * .08f;
+		skater[t][x].skr_y_down = skater[t][x].sc.radius;
+		skater[t][x].start_vector.y = skater[t][x].sc.radius;
+		skater[t][x].SetPlusOneMesh(team_index[t], team_jersey[t]);
+		if (!skater[t][x].auto) {
+			skater[t][x].AddCamera();
+			skater[t][x].cam_go.SetActive(false);
+		}
+	}
+
 	private void ShowVenue() {
 		for (int i = 0; i < venue.Length; i++) {
 			venue[i].SetActive(i == venue_index);
@@ -68,15 +72,25 @@ public partial class game : MonoBehaviour {
 			venue[0].GetComponentInChildren<MeshRenderer>().material.mainTexture = Resources.Load(RDLibrary.venue_track_texture_string[0][banked_track_texture]) as Texture;
 		}
 		if (balls[0][0] != null) {
-			// a level that HideLevel hid
+			// a level that HideLevel hid, with the substitutes put in from the locker room
 			SetLevelActive(true);
 			go_build_level = false;
+			for (int x = 0; x < skaters; x++) {
+				if (skater[0][x].skater_index != PlayerPrefs.GetInt("player_current[" + team_index[0] + "][" + x + "]", x)) {
+					skater[0][x].DestroyBody();
+					Destroy(balls[0][x]);
+					BuildSkater(0, x);
+				}
+			}
 		}
 	}
 
 	private void HideLevel() {
 		SetLevelActive(false);
 		venue[venue_index].SetActive(false);
+		whip_go.SetActive(false);
+		grenade_go.SetActive(false);
+		land_mine_go.SetActive(false);
 	}
 
 	private void SetLevelActive(bool a) {
