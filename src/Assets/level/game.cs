@@ -218,14 +218,14 @@ public partial class game : MonoBehaviour {
 	}
 
 	private void StartRound() {
-		round_started = true;
-		collisions_started = true;
 		for (int t = 0; t < 2; t++) {
 			for (int x = 0; x < skaters; x++) {
 				skater[t][x].round_started = true;
 				skater[t][x].round_over = false;
 			}
 		}
+		round_started = true;
+		collisions_started = true;
 		jam_started_thrust_timer = 1f;
 		jam_started_thrust_speed = 0.01f;
 		jam_started_thrust_next = 0;
