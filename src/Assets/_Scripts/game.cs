@@ -118,7 +118,7 @@ public partial class game : MonoBehaviour, IStoreListener
 		my_team = 0;
 		my_number = 0;
 		timer = JAM_LENGTH;
-		min = 2;
+		min = JAM_LENGTH / 60;
 		sec = 0;
 		time_speed = 1f;
 		time_count = 0f;

@@ -77,8 +77,7 @@ public partial class game : MonoBehaviour {
 			go_build_level = false;
 			for (int x = 0; x < skaters; x++) {
 				if (skater[0][x].skater_index != PlayerPrefs.GetInt("player_current[" + team_index[0] + "][" + x + "]", x)) {
-					skater[0][x].DestroyBody();
-					Destroy(balls[0][x]);
+					DestroySkater(0, x);
 					BuildSkater(0, x);
 				}
 			}
@@ -88,6 +87,10 @@ public partial class game : MonoBehaviour {
 	private void HideLevel() {
 		SetLevelActive(false);
 		venue[venue_index].SetActive(false);
+		HideBonuses();
+	}
+
+	private void HideBonuses() {
 		whip_go.SetActive(false);
 		grenade_go.SetActive(false);
 		land_mine_go.SetActive(false);
@@ -113,8 +116,7 @@ public partial class game : MonoBehaviour {
 		for (int t = 0; t < 2; t++) {
 			for (int x = 0; x < skaters; x++) {
 				if (balls[t][x] != null) {
-					skater[t][x].DestroyBody();
-					Destroy(balls[t][x]);
+					DestroySkater(t, x);
 					balls[t][x] = null;
 				}
 			}
@@ -127,15 +129,18 @@ public partial class game : MonoBehaviour {
 		for (int i = 0; i < venue.Length; i++) {
 			venue[i].SetActive(false);
 		}
-		whip_go.SetActive(false);
-		grenade_go.SetActive(false);
-		land_mine_go.SetActive(false);
+		HideBonuses();
 		// no jam runs without a level: the next one enters with the end-of-jam countdown
 		run = false;
 		round_over = true;
 		round_started = false;
 		collisions_started = false;
 		do_endofjam_count = false;
+	}
+
+	private void DestroySkater(int t, int x) {
+		skater[t][x].DestroyBody();
+		Destroy(balls[t][x]);
 	}
 
 	private void HideEndOfJamAndResetLevel() {
@@ -156,15 +161,13 @@ public partial class game : MonoBehaviour {
 		f_sec = timer - ((int)f_min * 60);
 		min = (int)f_min;
 		sec = (int)f_sec;
-		whip_go.SetActive(false);
+		HideBonuses();
 		whip_on_board = false;
 		whip_used = true;
-		grenade_go.SetActive(false);
 		grenade_on_board = false;
 		grenade_used = true;
 		do_grenade = false;
 		throw_grenade = false;
-		land_mine_go.SetActive(false);
 		land_mine_on_board = false;
 		land_mine_armed = false;
 		ui_bonus.enabled = false;
