@@ -129,7 +129,10 @@ public class JamTests
 			Assert.Equal(120f, p.Get<float>("timer")); // no clock while the tutorial shows
 			p.Tap(400, 300);
 			Assert.Contains("tutorial_text: hold right of center", p.Show());
-			p.Tap(700, 360); // NEXT
+			p.Tap(400, 300);
+			p.Wait(2);
+			Assert.DoesNotContain("tutorial_text", p.Show());
+			p.Tap(700, 360); // NEXT between two texts
 			Assert.False(p.Get<bool>("tutorial_on"));
 			Assert.False(p.Get<bool>("tutorial_show"));
 			Assert.Equal(1, PlayerPrefs.GetInt("tutorial_shown", 0));
@@ -138,6 +141,13 @@ public class JamTests
 			Assert.True(p.Get<bool>("round_started"));
 			p.Wait(2);
 			Assert.True(p.Get<float>("timer") < 119);
+			Assert.DoesNotContain("tutorial_text", p.Show());
+			Assert.Contains("ui_score[0]: 0\nui_score[1]: 0", p.Show());
+			p.Restart();
+			Derby.ToLockerRoom(p);
+			p.Tap(750, 30);
+			p.Wait(10.2f);
+			Assert.False(p.Get<bool>("tutorial_on"));
 		}
 	}
 

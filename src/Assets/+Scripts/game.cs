@@ -235,7 +235,7 @@ public partial class game : MonoBehaviour, IStoreListener
                     {
                         if (tch.position.y < Screen.height * 0.72f)
                         {
-                            if (tutorial_show)
+                            if (tutorial_show && tch.phase.Equals(TouchPhase.Ended))
                             {// stop tutorial and start round
                                 tutorial_show = false;
                                 Time.timeScale = 1f;
