@@ -24,6 +24,13 @@ public class LockerRoomTests
 			Assert.Equal(2, girl.helmet_color);
 			Assert.True(icon.enabled);
 			Assert.Equal(icon.texture.name, girl.mat_body[RDLibrary.BODY_HELMET].mainTexture.name);
+			Assert.DoesNotContain(RDLibrary.SPECIAL_MR_MAP, m => girl.skr_mr[m].enabled); // no special before one is chosen
+			p.Tap(650, 130);
+			p.Tap(650, 130); // previous part twice: the specials
+			p.Tap(710, 420); // the last special: on, then off
+			Assert.True(girl.skr_mr[RDLibrary.SPECIAL_MR_MAP[10]].enabled);
+			p.Tap(710, 420);
+			Assert.False(girl.skr_mr[RDLibrary.SPECIAL_MR_MAP[10]].enabled);
 			p.Tap(100, 30); // back: mod mode off
 			Assert.False(p.Get<bool>("mod_mode"));
 			Assert.DoesNotContain("p_hire: ", p.Show());

@@ -207,12 +207,12 @@ public static class RDLibrary
 	public static readonly float[] venue_camera_y_stop = { 0.5f, 0.5f, 0.5f, 0.5f };
 	public static readonly float[] venue_start_vector_rotation_x = { 0f, 0f, 0f, 0f };
 
-	// ---- specials (12; special 0 "none" is never locked) ----
+	// ---- specials (11, one for each of the skater's special parts; special 0 is never locked) ----
 	public static readonly string[] special_name = {
-		"none", "pink tutu", "cat ears", "devil horns", "cape", "tiara", "mohawk", "eye patch", "wings", "tail", "halo", "bow" };
-	public static readonly string[] special_texture = Numbered("Texture/special_", "", 12);
-	public static readonly int[] special_game_cash_cost = { 0, 2000, 2000, 3000, 3000, 4000, 4000, 5000, 5000, 6000, 7000, 8000 };
-	public static readonly string[] special_real_cash_cost = { "0.00", "0.99", "0.99", "0.99", "0.99", "0.99", "0.99", "0.99", "0.99", "1.99", "1.99", "1.99" };
+		"pink tutu", "cat ears", "devil horns", "cape", "tiara", "mohawk", "eye patch", "wings", "tail", "halo", "bow" };
+	public static readonly string[] special_texture = Numbered("Texture/special_", "", 11);
+	public static readonly int[] special_game_cash_cost = { 0, 2000, 2000, 3000, 3000, 4000, 4000, 5000, 5000, 6000, 7000 };
+	public static readonly string[] special_real_cash_cost = { "0.00", "0.99", "0.99", "0.99", "0.99", "0.99", "0.99", "0.99", "0.99", "1.99", "1.99" };
 
 	// ---- looks ----
 	public static readonly string[] skin_color = Numbered("Texture/skin_", "", 5);
@@ -228,7 +228,7 @@ public static class RDLibrary
 
 	// ---- the skater model: SkinnedMeshRenderer indexes (skr_mr; 4-6 are the hair, 20 team 10's extra) ----
 	public const int BODY = 40, JERSEY = 41, PANTS = 42, SKIRT = 43, SKATES = 44, PADS = 45, FACEPAINT = 46;
-	public static readonly int[] SPECIAL_MR_MAP = { 50, 51, 52, 53, 54, 55, 56, 57, 58, 59, 60, 61 };
+	public static readonly int[] SPECIAL_MR_MAP = { 50, 51, 52, 53, 54, 55, 56, 57, 58, 59, 60 };
 	// material indexes within those renderers
 	public const int BODY_ARMS = 0, BODY_EYE = 1, BODY_FACE = 2, BODY_HELMET = 3, BODY_KNEE = 4, BODY_LOWER_THIGH = 5,
 		BODY_SHIN = 6, BODY_SHOULDERS = 7, BODY_UPPER_THIGH = 8;

@@ -88,12 +88,12 @@ public partial class game : MonoBehaviour, IStoreListener
 
 		//Unlocking
 		team_locked = new int[11];
-		special_locked = new int[12];
+		special_locked = new int[11];
 		venue_locked = new int[4];
 		unlock_order_type = new int[] { UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_VENUE, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_VENUE,
-			UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_VENUE, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_SPECIAL };
+			UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_VENUE, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_TEAM, UNLOCK_SPECIAL };
 		unlock_order_number = new int[] { 1, 1, 2, 2, 1, 3, 3, 4, 4, 5, 5, 2,
-			6, 6, 7, 7, 8, 8, 3, 9, 9, 10, 10, 11 };
+			6, 6, 7, 7, 8, 8, 3, 9, 9, 10, 10 };
 		next_unlocked = 0;
 		money = 0;
 		show_ads = true;
