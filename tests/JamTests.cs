@@ -123,14 +123,14 @@ public class JamTests
 		{
 			Derby.ToLockerRoom(p);
 			p.Tap(750, 30);
-			p.Wait(10.2f); // countdown, start, then the steer step after tutorial_auto_steer_timer
+			p.Set("tutorial_auto_steer_timer", 0f); // the steer step as the jam starts, before the jammer can reach a bonus on the lanes
+			p.Wait(7.5f); // countdown, start, then the steer step
 			Assert.True(p.Get<bool>("tutorial_on"));
 			Assert.Contains("tutorial_text: " + "touch and hold the right half of the screen to steer", p.Show());
 			Assert.Equal(120f, p.Get<float>("timer")); // no clock while the tutorial shows
 			p.Tap(400, 300);
 			Assert.Contains("tutorial_text: hold right of center", p.Show());
 			p.Tap(400, 300);
-			p.Wait(2);
 			Assert.DoesNotContain("tutorial_text", p.Show());
 			p.Tap(700, 360); // NEXT between two texts
 			Assert.False(p.Get<bool>("tutorial_on"));

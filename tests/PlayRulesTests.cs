@@ -132,6 +132,41 @@ public class PlayRulesTests
 	}
 
 	[Fact]
+	public void every_whip_grenade_and_land_mine_is_placed_on_the_lanes_of_a_straightaway()
+	{
+		using (Play p = Derby.Jam())
+		{
+			string[] bonus = { "whip", "grenade", "land_mine" };
+			int[] placed = new int[3];
+			for (int f = 0; f < 5000 && (placed[0] == 0 || placed[1] == 0 || placed[2] == 0); f++)
+			{
+				bool[] was = new bool[3];
+				for (int b = 0; b < 3; b++)
+				{
+					was[b] = p.Get<bool>(bonus[b] + "_on_board");
+				}
+				p.Wait(0.02f);
+				for (int b = 0; b < 3; b++)
+				{
+					Vector3 v = p.Get<GameObject>(bonus[b] + "_go").transform.position;
+					if (!was[b] && p.Get<bool>(bonus[b] + "_on_board") && v.y < 1) // not one dropped where the jammer is
+					{
+						placed[b]++;
+						// the lane distance as the steering fixes measure it: from the straightaway's line, or from a turn's centre
+						float past_edge = Mathf.Abs(v.x) - RDLibrary.venue_straightaway_edge[0];
+						if (past_edge < 0)
+						{
+							past_edge = 0;
+						}
+						Assert.InRange(new Vector3(past_edge, 0, v.z).magnitude, RDLibrary.venue_min_radius[0], RDLibrary.venue_max_radius[0]);
+					}
+				}
+			}
+			Assert.DoesNotContain(0, placed);
+		}
+	}
+
+	[Fact]
 	public void an_explosion_knocks_down_the_skaters_in_its_range_and_each_counts_a_point_for_the_other_team()
 	{
 		using (Play p = Derby.Jam())

@@ -195,7 +195,7 @@ public static class RDLibrary
 	// track centred at the origin: straightaways along x from -2.8 to 2.8 (skatr.STRAIGHTAWAY_POS),
 	// turns are half circles around (+-2.8, 0); lane distance is measured from that centre line
 	public static readonly float[] venue_min_radius = { 2.2f, 2.2f, 2.2f, 2.2f };
-	public static readonly float[] venue_max_radius = { 3.6f, 3.6f, 3.6f, 3.6f };
+	public static readonly float[] venue_max_radius = { 4.4f, 4.4f, 4.4f, 4.4f };
 	public static readonly float[] venue_straightaway_edge = { 2.8f, 2.8f, 2.8f, 2.8f };
 	public static readonly float[] venue_min_speed = { 3f, 3f, 3f, 3f };
 	public static readonly float[] venue_reset_distance = { 8f, 8f, 8f, 8f };

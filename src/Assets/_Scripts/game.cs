@@ -134,7 +134,7 @@ public partial class game : MonoBehaviour, IStoreListener
 		screen_crack_timer = 2.5f;
 
 		//Bonus items
-		bonus_vector = new Vector3[] { new Vector3(-0.1f, 0.5f, -0.1f), new Vector3(0.1f, 0.5f, -0.1f), new Vector3(-0.1f, 0.5f, 0.1f), new Vector3(0.1f, 0.5f, 0.1f) };
+		bonus_vector = new Vector3[] { new Vector3(-0.1f, 0.5f, -2.1f), new Vector3(0.1f, 0.5f, -2.1f), new Vector3(-0.1f, 0.5f, 2.1f), new Vector3(0.1f, 0.5f, 2.1f) };
 		whip_used = true;
 		grenade_used = true;
 		grenade_randomizer = 600;
