@@ -293,25 +293,37 @@ public static class RDLibrary
 	static string[] Numbered(string pre, string post, int n)
 	{
 		string[] s = new string[n];
-		for (int i = 0; i < n; i++) s[i] = pre + i + post;
+		for (int i = 0; i < n; i++)
+		{
+			s[i] = pre + i + post;
+		}
 		return s;
 	}
 	static string[][] TeamTextures(string kind)
 	{
 		string[][] s = new string[11][];
-		for (int t = 0; t < 11; t++) s[t] = Numbered("Texture/team_" + t + kind, "", 4);
+		for (int t = 0; t < 11; t++)
+		{
+			s[t] = Numbered("Texture/team_" + t + kind, "", 4);
+		}
 		return s;
 	}
 	static string[][] PlayerImages()
 	{
 		string[][] s = new string[11][];
-		for (int t = 0; t < 11; t++) s[t] = Numbered("Texture/player_" + t + "_", "", 7);
+		for (int t = 0; t < 11; t++)
+		{
+			s[t] = Numbered("Texture/player_" + t + "_", "", 7);
+		}
 		return s;
 	}
 	static Vector3[] Centers(float d)
 	{
 		Vector3[] c = new Vector3[11];
-		for (int i = 0; i < 11; i++) c[i] = new Vector3(0f, 0.05f + d, 0f);
+		for (int i = 0; i < 11; i++)
+		{
+			c[i] = new Vector3(0f, 0.05f + d, 0f);
+		}
 		return c;
 	}
 	static Vector3[][] ZoomMove()
@@ -320,7 +332,10 @@ public static class RDLibrary
 		for (int g = 0; g < 5; g++)
 		{
 			m[g] = new Vector3[7];
-			for (int p = 0; p < 7; p++) m[g][p] = new Vector3(g - 2f, part_y[p], -6f);
+			for (int p = 0; p < 7; p++)
+			{
+				m[g][p] = new Vector3(g - 2f, part_y[p], -6f);
+			}
 		}
 		return m;
 	}

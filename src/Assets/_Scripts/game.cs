@@ -5,7 +5,8 @@ using UnityEngine.Purchasing;
 using GoogleMobileAds.Api;
 
 // The fields and constants of `game` that no other part declares, and the constructor
-// that gives every member its first value (a new game: main menu, home team 0, no jam running).
+// that gives the members their first values (a new game: main menu, home team 0, no jam running;
+// a member it leaves out starts at 0, false or null).
 // Public UI elements are filled by the scene; everything else is found, created or computed by the code.
 public partial class game : MonoBehaviour, IStoreListener
 {
@@ -51,8 +52,6 @@ public partial class game : MonoBehaviour, IStoreListener
 		endofjam_team_icon = new RawImage[2];
 
 		//Main menu
-		main_mode = MAIN_MODE_MENU;
-		new_game_team_0 = 0;
 		new_game_team_1 = 1;
 		team_selected_ok = true;
 		venue_lock = new RawImage[4];
@@ -83,7 +82,6 @@ public partial class game : MonoBehaviour, IStoreListener
 		season_pairings = new int[][] { new int[2], new int[2], new int[2] };
 		playoff_round_0_teams = new int[4];
 		playoff_round_1_teams = new int[2];
-		playoff_opponent = 0;
 		standing_holder = new List<int>();
 
 		//Unlocking
@@ -94,10 +92,7 @@ public partial class game : MonoBehaviour, IStoreListener
 			UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_VENUE, UNLOCK_TEAM, UNLOCK_SPECIAL, UNLOCK_TEAM, UNLOCK_SPECIAL };
 		unlock_order_number = new int[] { 1, 1, 2, 2, 1, 3, 3, 4, 4, 5, 5, 2,
 			6, 6, 7, 7, 8, 8, 3, 9, 9, 10, 10 };
-		next_unlocked = 0;
-		money = 0;
 		show_ads = true;
-		go_show_interstitial = 0;
 
 		//Locker room
 		locker_room_girl = new GameObject[5];
@@ -115,21 +110,11 @@ public partial class game : MonoBehaviour, IStoreListener
 		total_jams = 5;
 		jam = 1;
 		skaters = 5;
-		my_team = 0;
-		my_number = 0;
 		timer = JAM_LENGTH;
 		min = JAM_LENGTH / 60;
-		sec = 0;
 		time_speed = 1f;
-		time_count = 0f;
-		fps = 0;
 		round_over = true;
-		run = false;
-		round_started = false;
 		jam_start_timer = 5f;
-		wait_for_start = 0f;
-		collisions_started = false;
-		follow = false;
 		zoom = 1f;
 		screen_crack_timer = 2.5f;
 

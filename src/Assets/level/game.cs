@@ -21,7 +21,6 @@ public partial class game : MonoBehaviour {
 		the_ref.rb = ref_go.AddComponent<Rigidbody>();
 		the_ref.sc = ref_go.AddComponent<SphereCollider>();
 		the_ref.BuildRef();
-		the_ref.pack_angle = skater[1][2].scoring_angle;
 	}
 
 	private void BuildSkater(int t, int x) {
@@ -36,7 +35,10 @@ public partial class game : MonoBehaviour {
 		skater[t][x].team = t;
 		skater[t][x].other_team = 1 - t;
 		skater[t][x].skater_number = x;
-		skater[t][x].skater_index = t == 0 ? PlayerPrefs.GetInt("player_current[" + team_index[t] + "][" + x + "]", x) : x;
+		skater[t][x].skater_index = x;
+		if (t == 0) {
+			skater[t][x].skater_index = PlayerPrefs.GetInt("player_current[" + team_index[t] + "][" + x + "]", x);
+		}
 		skater[t][x].team_index = team_index[t];
 		skater[t][x].venue_index = venue_index;
 		skater[t][x].auto = !(t == my_team && x == my_number);
@@ -51,7 +53,11 @@ public partial class game : MonoBehaviour {
 		skater[t][x].leg_style = RDLibrary.player_leg_wear[team_index[t]][skater[t][x].skater_index];
 		skater[t][x].leg_sock_color = RDLibrary.player_sock_type[team_index[t]][skater[t][x].skater_index];
 		// on the far straightaway, jammers behind the pack, going counter-clockwise
-		skater[t][x].start_vector = new Vector3(x == 0 ? 2.4f + t * 0.5f : 1.5f - (x - 1) * 0.6f - t * 0.3f, 0.5f, RDLibrary.venue_min_radius[venue_index] + 0.4f + ((x + t) % 2) * 0.6f);
+		float start_x = 1.5f - (x - 1) * 0.6f - t * 0.3f;
+		if (x == 0) {
+			start_x = 2.4f + t * 0.5f;
+		}
+		skater[t][x].start_vector = new Vector3(start_x, 0.5f, RDLibrary.venue_min_radius[venue_index] + 0.4f + ((x + t) % 2) * 0.6f);
 		balls[t][x].transform.position = skater[t][x].start_vector;
 		skater[t][x].BuildBody();
 		skater[t][x].sc.radius = skater[t][x].size * .08f;

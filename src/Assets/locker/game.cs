@@ -19,7 +19,11 @@ public partial class game : MonoBehaviour, IStoreListener {
 	private void CreatePartPanels() {
 		p_ic = new RawImage[7][];
 		for (int p = 0; p < 7; p++) {
-			p_ic[p] = new RawImage[p == 6 ? 1 : part_panel_rows[p].Length * 4];
+			if (p < 6) {
+				p_ic[p] = new RawImage[part_panel_rows[p].Length * 4];
+			} else {
+				p_ic[p] = new RawImage[1];
+			}
 			for (int i = 0; i < p_ic[p].Length; i++) {
 				p_ic[p][i] = PartPanelImage("p_ic[" + p + "][" + i + "]");
 				if (p < 6) {
@@ -104,27 +108,32 @@ public partial class game : MonoBehaviour, IStoreListener {
 	// the picture of what a touch on an icon changes to, or null where there is none
 	private string PartIcon(int x, int v) {
 		string[] team = RDLibrary.team_texture_color_string[team_index[0]];
+		string[] icons = new string[0];
 		if (x == RDLibrary.CHANGE_HELMET_COLOR || x == RDLibrary.CHANGE_JERSEY_COLOR || x == RDLibrary.CHANGE_UNDERSHIRT_COLOR || x == RDLibrary.CHANGE_PANTS_COLOR) {
-			return v < team.Length ? team[v] : null;
+			icons = team;
 		} else if (x == RDLibrary.CHANGE_SKATE_COLOR) {
-			return v < RDLibrary.team_texture_string[team_index[0]].Length ? RDLibrary.team_texture_string[team_index[0]][v] : null;
+			icons = RDLibrary.team_texture_string[team_index[0]];
 		} else if (x == RDLibrary.CHANGE_HAIR_COLOR) {
-			return v < RDLibrary.hair_string.Length ? RDLibrary.hair_string[v] : null;
+			icons = RDLibrary.hair_string;
 		} else if (x == RDLibrary.CHANGE_SOCKS_COLOR) {
 			if (v < RDLibrary.sock_string.Length) {
 				return RDLibrary.sock_string[v];
 			}
-			return v - RDLibrary.sock_string.Length < team.Length ? team[v - RDLibrary.sock_string.Length] : null;
+			icons = team;
+			v -= RDLibrary.sock_string.Length;
 		} else if (x == RDLibrary.CHANGE_SPECIAL) {
-			return v < RDLibrary.special_texture.Length ? RDLibrary.special_texture[v] : null;
-		} else if (x == RDLibrary.CHANGE_HAIR_STYLE) {
-			return v < 4 ? "Texture/hair_style_" + v : null;
-		} else if (x == RDLibrary.CHANGE_JERSEY_STYLE) {
-			return v < 4 ? "Texture/jersey_style_" + v : null;
-		} else if (x == RDLibrary.CHANGE_PANTS_STYLE) {
-			return v < 2 ? "Texture/pants_style_" + v : null;
-		} else if (x == RDLibrary.CHANGE_SOCKS_STYLE) {
-			return v < 7 ? "Texture/legs_style_" + v : null;
+			icons = RDLibrary.special_texture;
+		} else if (x == RDLibrary.CHANGE_HAIR_STYLE && v < 4) {
+			return "Texture/hair_style_" + v;
+		} else if (x == RDLibrary.CHANGE_JERSEY_STYLE && v < 4) {
+			return "Texture/jersey_style_" + v;
+		} else if (x == RDLibrary.CHANGE_PANTS_STYLE && v < 2) {
+			return "Texture/pants_style_" + v;
+		} else if (x == RDLibrary.CHANGE_SOCKS_STYLE && v < 7) {
+			return "Texture/legs_style_" + v;
+		}
+		if (v < icons.Length) {
+			return icons[v];
 		}
 		return null;
 	}
