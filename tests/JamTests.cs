@@ -63,22 +63,6 @@ public class JamTests
 	}
 
 	[Fact]
-	public void a_match_won_after_the_last_jam_pays_its_prize_and_earns_the_venue_star()
-	{
-		using (Play p = Derby.Level())
-		{
-			LastJam(p, 3, 1);
-			Assert.True(p.Get<bool>("match_over"));
-			Assert.Equal(3, p.Get<int>("home_score"));
-			Assert.Equal(20300, p.Get<int>("money"));
-			Assert.Contains("endofjam_jam_title: win!", p.Show());
-			Assert.Equal(1, PlayerPrefs.GetInt("won[0][1]", 0));
-			Assert.True(p.Get<RawImage[][]>("stars")[0][1].enabled);
-			Assert.True(p.Get<RawImage[]>("win_icon")[0].enabled);
-		}
-	}
-
-	[Fact]
 	public void a_tie_after_the_last_jam_goes_to_overtime_and_another_jam()
 	{
 		using (Play p = Derby.Level())
@@ -94,11 +78,17 @@ public class JamTests
 	}
 
 	[Fact]
-	public void after_a_win_the_main_menu_reveals_the_next_unlocked_item_then_adds_the_venue_star()
+	public void a_match_won_after_the_last_jam_pays_its_prize_and_the_main_menu_reveals_the_next_unlocked_item_then_adds_the_venue_star()
 	{
 		using (Play p = Derby.Level())
 		{
-			LastJam(p, 3, 0);
+			LastJam(p, 3, 1);
+			Assert.True(p.Get<bool>("match_over"));
+			Assert.Equal(3, p.Get<int>("home_score"));
+			Assert.Equal(20300, p.Get<int>("money"));
+			Assert.Contains("endofjam_jam_title: win!", p.Show());
+			Assert.Equal(1, PlayerPrefs.GetInt("won[0][1]", 0));
+			Assert.True(p.Get<RawImage[]>("win_icon")[0].enabled);
 			p.Tap(400, 300); // done: the main menu, the level gone
 			Assert.Equal(2, p.Get<int>("state"));
 			Assert.Null(p.Get<GameObject[][]>("balls")[0][0]);

@@ -52,8 +52,12 @@ public class LockerRoomTests
 			Assert.Contains("p_cost: $3600", panel);
 			Assert.Contains("p_hire: hire", panel);
 			p.Tap(700, 220);
+			Assert.Equal(19900, p.Get<int>("money")); // counted down 100 a frame, saved at the end
+			Assert.Equal("$3500", p.Get<Text>("p_cost").text);
+			Assert.Equal(-1, PlayerPrefs.GetInt("license", -1));
 			p.Wait(1);
 			Assert.Equal(16400, p.Get<int>("money"));
+			Assert.Equal(16400, PlayerPrefs.GetInt("license", -1));
 			Assert.Equal(1, PlayerPrefs.GetInt("player_hired[0][5]", 0));
 			Assert.Equal(5, p.Get<int[]>("locker_room_skater_current")[0]);
 			Assert.Contains("p_name: Bonnie Flynn", p.Show()); // the benched girl, hired: a sub

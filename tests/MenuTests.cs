@@ -72,7 +72,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void a_saved_match_is_resumed_by_the_continue_touch_after_a_restart()
+	public void a_saved_match_is_offered_at_start_and_resumed_by_the_continue_touch()
 	{
 		using (Play p = Derby.Returning())
 		{
@@ -81,8 +81,19 @@ public class MenuTests
 			p.Tap(700, 40);
 			p.Tap(300, 300); // venue 1
 			Derby.PlayUntil(p, () => p.Get<int>("jam") == 2);
+			int home = p.Get<int>("home_score"), away = p.Get<int>("away_score");
 			p.Restart();
 			Assert.Equal(new[] { 0, 1 }, p.Get<int[]>("team_index"));
+			string screen = p.Show();
+			Assert.Contains("continue_panel", screen.Split('\n')[0]);
+			Assert.Contains("main_panel_continue: continue match", screen);
+			Assert.Contains("continue_panel_jam: jam 2/5", screen);
+			Assert.Contains("continue_panel_home_score: " + home, screen);
+			Assert.Contains("continue_panel_away_score: " + away, screen);
+			Assert.Contains("continue_panel_team_0: Texture/team_0_icon", screen);
+			Assert.Contains("continue_panel_team_1: Texture/team_3_icon", screen);
+			Assert.Contains("continue_panel_venue_name: " + RDLibrary.venue_name[1], screen);
+			Assert.DoesNotContain("main_panel_season:", screen);
 			p.Tap(500, 200);
 			Assert.Equal(new[] { 0, 3 }, p.Get<int[]>("team_index"));
 			Assert.Equal(1, p.Get<int>("venue_index"));

@@ -1,9 +1,8 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.UI;
 using Xunit;
 
-// job 5 of issue 10 (purchases), then money counting down
+// job 5 of issue 10 (purchases), then the money a processed purchase counts up
 public class PurchaseTests
 {
 	// a store of our own hands out the product, as Unity IAP would to the game
@@ -80,27 +79,6 @@ public class PurchaseTests
 			p.g.RestorePurchases();
 			Assert.Equal(1, PlayerPrefs.GetInt("restored", 0));
 			Assert.False(p.g.locker_room_restore.enabled);
-		}
-	}
-
-	[Fact]
-	public void buying_a_skater_counts_the_money_down_to_its_remainder_and_saves_it_at_the_end()
-	{
-		using (Play p = new Play())
-		{
-			p.Tap(600, 500);
-			p.Tap(260, 150); // home team 1
-			p.Tap(700, 40);
-			p.Tap(100, 300);
-			p.Call("HireSkater", 1, 5); // (31 + 3) * 120 = $4080, 100 a frame
-			p.Wait(0.02f);
-			Assert.Equal(19900, p.Get<int>("money"));
-			Assert.Equal("$3980", p.Get<Text>("p_cost").text);
-			Assert.Equal(-1, PlayerPrefs.GetInt("license", -1));
-			p.Wait(1);
-			Assert.Equal(15920, PlayerPrefs.GetInt("license", -1));
-			Assert.Equal("hired", p.Get<Text>("p_cost").text);
-			Assert.Contains("locker_room_money: $15920", p.Show());
 		}
 	}
 }
