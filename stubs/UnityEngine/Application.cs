@@ -28,7 +28,7 @@ namespace UnityEngine
         public static void Log(object message) => Console.Out.WriteLine(message);
     }
 
-    public enum RuntimePlatform { OSXPlayer, WindowsPlayer, IPhonePlayer, Android, LinuxPlayer }
+    public enum RuntimePlatform { OSXPlayer, IPhonePlayer, LinuxPlayer }
 
     public static class Application
     {

@@ -4,14 +4,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public enum KeyCode
     {
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        Semicolon, Space, Return, Escape,
-        LeftArrow, RightArrow, UpArrow, DownArrow,
+        B, C, D, E, F, I, J, K, L, Q, R, S, T, U, W, X, Z,
+        Semicolon,
+        LeftArrow, RightArrow,
     }
 
     public struct Touch

@@ -7,21 +7,19 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Force = 0, Impulse = 1 }
 
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
-        FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotation = 112,
+        FreezePositionX = 2, FreezePositionZ = 8,
     }
 
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+    public enum CollisionDetectionMode { ContinuousDynamic }
 
     public sealed class Rigidbody : Component
     {
-        internal Vector3 force, acceleration;
+        internal Vector3 force;
 
         public Vector3 velocity { get; set; }
         public float mass { get; set; } = 1f;
@@ -44,9 +42,7 @@ namespace UnityEngine
             switch (mode)
             {
                 case ForceMode.Force: this.force += force; break;
-                case ForceMode.Acceleration: acceleration += force; break;
                 case ForceMode.Impulse: velocity += force / SafeMass; break;
-                case ForceMode.VelocityChange: velocity += force; break;
             }
         }
 
@@ -178,7 +174,7 @@ namespace UnityEngine
 
         public static void IgnoreCollision(Collider collider1, Collider collider2)
         {
-            if (collider1 != null && collider2 != null) ignored.Add(Key(collider1, collider2));
+            ignored.Add(Key(collider1, collider2));
         }
 
         // The nearest collider that the ray enters (a ray starting inside a collider does not hit it).
@@ -295,7 +291,7 @@ namespace UnityEngine
             foreach (Rigidbody body in Scene.bodies)
             {
                 if (!body.destroyed && !body.isKinematic && body.go.activeInHierarchy) Move(body, dt, solids);
-                body.force = body.acceleration = new Vector3(0f, 0f, 0f);
+                body.force = new Vector3(0f, 0f, 0f);
             }
 
             BreakJoints(dt);
@@ -344,11 +340,10 @@ namespace UnityEngine
             float lastBottom = 0f;
             if (own != null) { own.Refresh(); lastBottom = own.Bottom; }
 
-            Vector3 v = body.velocity + (Gravity + body.force / body.SafeMass + body.acceleration) * dt;
+            Vector3 v = body.velocity + (Gravity + body.force / body.SafeMass) * dt;
             v *= 1f / (1f + body.drag * dt);
             RigidbodyConstraints k = body.constraints;
             if ((k & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
-            if ((k & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
             if ((k & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
             Vector3 pos = t.position + v * dt;
             t.position = pos;

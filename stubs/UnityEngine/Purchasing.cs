@@ -6,17 +6,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType { Consumable, NonConsumable }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum InitializationFailureReason { }
 
-    public enum PurchaseFailureReason
-    {
-        PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,
-        UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown,
-    }
+    public enum PurchaseFailureReason { PaymentDeclined }
 
     public interface IStoreListener
     {
@@ -34,8 +30,6 @@ namespace UnityEngine.Purchasing
 
     public interface IExtensionProvider { }
 
-    public interface IPurchasingModule { }
-
     public static class AppleAppStore
     {
         public const string Name = "AppleAppStore";
@@ -46,7 +40,7 @@ namespace UnityEngine.Purchasing
         public const string Name = "GooglePlay";
     }
 
-    public sealed class StandardPurchasingModule : IPurchasingModule
+    public sealed class StandardPurchasingModule
     {
         StandardPurchasingModule() { }
 
@@ -54,15 +48,13 @@ namespace UnityEngine.Purchasing
     }
 
     // Store-specific ids of a product: { "id", store name } pairs.
-    public sealed class IDs : IEnumerable<KeyValuePair<string, string>>
+    public sealed class IDs : IEnumerable
     {
         readonly List<KeyValuePair<string, string>> ids = new List<KeyValuePair<string, string>>();
 
         public void Add(string id, string store) => ids.Add(new KeyValuePair<string, string>(store, id));
 
-        public IEnumerator<KeyValuePair<string, string>> GetEnumerator() => ids.GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => ids.GetEnumerator();
     }
 
     public sealed class ConfigurationBuilder
@@ -71,7 +63,7 @@ namespace UnityEngine.Purchasing
 
         ConfigurationBuilder() { }
 
-        public static ConfigurationBuilder Instance(IPurchasingModule module) => new ConfigurationBuilder();
+        public static ConfigurationBuilder Instance(StandardPurchasingModule module) => new ConfigurationBuilder();
 
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
