@@ -32,9 +32,7 @@ namespace UnityEngine
 
         public void SetParent(Transform newParent)
         {
-            if (newParent == parentT) return;
-            for (Transform t = newParent; t != null; t = t.parentT)
-                if (t == this) return; // would make a cycle
+            if (newParent == parentT || newParent == this) return; // as Unity, no transform is its own parent (the game's camera asks for it)
             Vector3 pos = position, lossy = lossyScale;
             Quaternion rot = rotation;
             parentT?.children.Remove(this);
