@@ -102,6 +102,15 @@ public class JamTests
 			Assert.Equal(0, PlayerPrefs.GetInt("add_star", 0));
 			Assert.True(p.Get<RawImage[][]>("stars")[0][1].enabled);
 			Assert.Contains("Texture/gold_star", p.Show());
+			// a win with every item unlocked: no reveal
+			p.Set("next_unlocked", 23);
+			PlayerPrefs.SetInt("next_unlocked", 23);
+			Derby.ToLockerRoom(p);
+			p.Tap(750, 30);
+			LastJam(p, 3, 1);
+			p.Tap(400, 300);
+			Assert.False(Host.IsActive(p.Get<GameObject>("main_unlock_panel")));
+			Assert.Equal(23, PlayerPrefs.GetInt("next_unlocked", 0));
 			Assert.DoesNotContain("Exception", p.Output);
 		}
 	}

@@ -111,7 +111,7 @@ public partial class game : MonoBehaviour, IStoreListener
 
                             if (winning_team == 0)
                             {
-                                if (next_unlocked < 24)
+                                if (next_unlocked < unlock_order_type.Length)
                                 {
                                     PlayerPrefs.SetInt("item_unlocked", 1);
                                     check_for_unlocked = true;
