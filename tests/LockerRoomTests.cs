@@ -94,6 +94,11 @@ public class LockerRoomTests
 			Assert.Contains("p_hire: hire", p.Show());
 			Assert.Equal(20000, p.Get<int>("money"));
 			Assert.Equal(0, PlayerPrefs.GetInt("player_hired[0][6]", 0));
+			p.Tap(700, 220); // the atm again, closed by back: mod mode keeps its part panel
+			p.Tap(100, 30);
+			Assert.False(p.Get<bool>("locker_room_unlock_panel_open"));
+			Assert.True(p.Get<bool>("mod_mode"));
+			Assert.True(Host.IsActive(p.Get<GameObject>("part_panel_go")));
 		}
 	}
 }

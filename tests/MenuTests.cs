@@ -99,6 +99,12 @@ public class MenuTests
 			Assert.Equal(1, p.Get<int>("venue_index"));
 			Assert.Equal(2, p.Get<int>("jam"));
 			Assert.Contains("locker_room_opponent: Texture/team_3_icon", p.Show());
+			p.Tap(100, 30); // back to the main menu, then a quick match of the teams the team panel shows
+			p.Tap(600, 500);
+			Assert.Contains("main_panel_select_team_1: Texture/team_3_icon", p.Show());
+			p.Tap(700, 40);
+			p.Tap(100, 300);
+			Assert.Equal(new[] { 0, 3 }, p.Get<int[]>("team_index"));
 		}
 	}
 

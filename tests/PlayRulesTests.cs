@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -108,6 +110,91 @@ public class PlayRulesTests
 			Assert.Equal(cost, p.Get<int>("remove_money_amount"));
 			p.Wait(1);
 			Assert.Equal(20000 + pay - cost, p.Get<int>("money"));
+		}
+	}
+
+	[Fact]
+	public void thrown_skaters_that_meet_from_opposite_sides_both_take_the_hit_and_from_the_same_side_neither()
+	{
+		using (Play p = Derby.Level())
+		{
+			skatr[][] s = Derby.Skaters(p);
+			for (int x = 1; x < 3; x++)
+			{
+				s[0][0].Throw_Right_Shoulder();
+				if (x == 1)
+				{
+					s[1][x].Throw_Right_Hip();
+				}
+				else
+				{
+					s[1][x].Throw_Left_Hip();
+				}
+				s[0][0].stamina = 0;
+				s[1][x].stamina = 0;
+				s[0][0].b_col[0].collided = true;
+				s[0][0].b_col[0].other_t = 1;
+				s[0][0].b_col[0].other_x = x;
+				p.Call("Do_Collision", 0, 0);
+				Assert.Equal(x == 2, s[1][x].is_down);
+				Assert.Equal(x == 2, s[0][0].is_down);
+			}
+		}
+	}
+
+	[Fact]
+	public void a_left_shoulder_throw_with_a_bat_keeps_its_fourfold_strength_as_it_fades()
+	{
+		using (Play p = Derby.Jam())
+		{
+			skatr jammer = Derby.Skaters(p)[0][0];
+			jammer.has_bat = true;
+			jammer.Throw_Left_Shoulder();
+			float thrown_for = jammer.hit_timer;
+			p.Wait(0.02f);
+			Assert.True(jammer.thrown);
+			Assert.True(jammer.hit_timer < thrown_for);
+			Assert.Equal(4 * jammer.strength * jammer.hit_timer, jammer.hit_strength, 3);
+		}
+	}
+
+	[Fact]
+	public void a_skater_that_leaves_a_track_whose_name_holds_track_is_off_it()
+	{
+		using (Play p = Derby.Jam())
+		{
+			skatr jammer = Derby.Skaters(p)[0][0];
+			Assert.True(jammer.ball_col.on_track);
+			Host.Objects.First(o => o.name == "track" && Host.IsActive(o)).name = "track_0";
+			p.Get<GameObject[][]>("balls")[0][0].transform.position += new Vector3(0, 3, 0);
+			p.Wait(0.02f);
+			Assert.False(jammer.ball_col.on_track);
+		}
+	}
+
+	[Fact]
+	public void the_referee_steers_round_a_turn_and_not_on_the_straightaway_after_it()
+	{
+		using (Play p = Derby.Jam())
+		{
+			referee r = p.Get<referee>("the_ref");
+			FieldInfo steer = typeof(referee).GetField("steer", BindingFlags.Instance | BindingFlags.NonPublic);
+			FieldInfo steering = typeof(referee).GetField("steering", BindingFlags.Instance | BindingFlags.NonPublic);
+			bool turned = false, straight = false;
+			for (int f = 0; f < 3000 && !straight; f++)
+			{
+				p.Wait(0.02f);
+				if (!r.on_straightaway && (int)steering.GetValue(r) != 0)
+				{
+					turned = true;
+				}
+				else if (turned && r.on_straightaway)
+				{
+					straight = true;
+					Assert.Equal(0f, (float)steer.GetValue(r));
+				}
+			}
+			Assert.True(straight);
 		}
 	}
 

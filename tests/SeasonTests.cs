@@ -85,11 +85,32 @@ public class SeasonTests
 			Assert.Equal(0, final[1]);
 			Assert.Contains(final[0], new[] { 1, 3 });
 			Assert.Equal(teams[final[0]], p.Get<int>("playoff_opponent"));
+			p.Tap(400, 400); // continue season: the playoff panel
 			p.Call("SetSeason", 1);
 			Assert.True(p.Get<bool>("season_over"));
 			Assert.True(p.Get<bool>("season_won"));
 			Assert.Equal(2, p.Get<int>("playoff_round"));
 			Assert.Equal(RDLibrary.team_icon[teams[0]], p.g.playoff_winner.texture.name);
+			p.Set("season_match", true);
+			p.Set("state", 1);
+			p.Call("ChangeState", 2); // back on the main menu from the final: the prize and a star explosion every 3 s
+			p.Wait(10);
+			int stars = 0;
+			foreach (GameObject go in Host.Objects)
+			{
+				foreach (Component c in Host.Components(go))
+				{
+					if (c is RawImage r && r.texture != null && r.texture.name == "Texture/gold_star")
+					{
+						stars++;
+					}
+				}
+			}
+			Assert.InRange(stars, 1, 50); // one explosion's stars at a time
+			p.Tap(700, 40); // next: the main menu alone
+			Assert.True(Host.IsActive(p.Get<GameObject>("main_panel_go")));
+			Assert.False(Host.IsActive(p.Get<GameObject>("main_season_panel_go")));
+			Assert.False(Host.IsActive(p.Get<GameObject>("main_playoff_panel_go")));
 		}
 	}
 

@@ -35,8 +35,8 @@ public partial class game : MonoBehaviour, IStoreListener
 				if ( tch.phase.Equals( TouchPhase.Ended ) ) {
 					ray.origin = locker_room_camera.transform.position;
 					ray.direction = locker_room_camera.transform.TransformDirection ( Vector3.forward );          
-					ray.origin = locker_room_camera.ScreenPointToRay ( Input.mousePosition ).origin;
-					ray.direction = locker_room_camera.ScreenPointToRay ( Input.mousePosition ).direction;
+					ray.origin = locker_room_camera.ScreenPointToRay ( tch.position ).origin;
+					ray.direction = locker_room_camera.ScreenPointToRay ( tch.position ).direction;
 					if ( Physics.Raycast ( ray, out ray_hit ) ) {
 						ray_touched = true;
 						if ( ray_hit.collider.name.Contains ( "[0][0]" ) ) {
@@ -503,7 +503,7 @@ public partial class game : MonoBehaviour, IStoreListener
 		if ( a == ACTION_CLOSE ) {
             locker_room_unlock_panel_open = false;
             locker_room_unlock_panel.SetActive ( false );
-			if ( t == UNLOCK_SPECIAL ) {
+			if ( t == UNLOCK_SPECIAL || t == UNLOCK_ATM ) {
                 part_panel_go.SetActive ( true );
 			}
 			else if ( t == UNLOCK_TEAM ) {

@@ -490,6 +490,13 @@ public partial class game : MonoBehaviour, IStoreListener
   check_for_add_star=true;
   destroyed_stars=0;
   run_star_explosion=true;
+  if(star_explosion_go!=null)
+  {
+   for(int cs=0; cs<star_explosion_go.Length; cs++)
+   {
+    GameObject.Destroy(star_explosion_go[cs]);
+   }
+  }
   star_explosion_go = new GameObject[50];
   star_explosion = new RawImage[50];
   star_explosion_pos = new Vector3[50];
@@ -530,7 +537,7 @@ public partial class game : MonoBehaviour, IStoreListener
       locker_room_unlocked.text=RDLibrary.team_name[locker_room_team];
       UpdateLockerRoomGirls(main_icon_arranged[main_icon_arranged.Length-1]);
      }
-     else if(scroller_type==SCROLLER_TYPE_LOCKER_ROOM)
+     else if(scroller_type==SCROLLER_TYPE_MAIN)
      {
       main_screen_team=main_icon_arranged[main_icon_arranged.Length-1];
      }

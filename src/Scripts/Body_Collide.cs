@@ -38,7 +38,9 @@ public class body_collish : MonoBehaviour {
 	}
 	
 	void OnTriggerExit (Collider col) {
-		collided = false;
+		if(col.name.Contains("b_col")){
+			collided = false;
+		}
 	}
 
 

@@ -74,7 +74,7 @@ public class collish : MonoBehaviour {
 			if(col.rigidbody.name.Contains("rink")){
 				on_building = false;
 				builiding_trigger_reset=true;
-			}else if(col.rigidbody.name.Equals("track")){
+			}else if(col.rigidbody.name.Contains("track")){
 				on_track = false;
 			}else if(col.rigidbody.name.Contains("ball")){
 				collided = false;

@@ -216,7 +216,7 @@ public partial class game : MonoBehaviour, IStoreListener
 					{
 						skater[t][x].thrown = false;
 
-						if (skater[skater[t][x].b_col[ox].other_t][skater[t][x].b_col[ox].other_x].thrown == false)
+						if (skater[t][x].thrown == false)
 						{
 							if (skater[skater[t][x].b_col[ox].other_t][skater[t][x].b_col[ox].other_x].kinematic == true)
 							{
@@ -433,7 +433,7 @@ public partial class game : MonoBehaviour, IStoreListener
 					{
 						if (num < 20 || num > 340)
 						{
-							rad = (57.29578f * (skater[t][x].dir_position_angle - 90));
+							rad = (Mathf.Deg2Rad * (skater[t][x].dir_position_angle - 90));
 							if (Random.Range(0, 2) == 0)
 							{
 								skater[t][x].Throw_Right_Shoulder();
@@ -451,7 +451,7 @@ public partial class game : MonoBehaviour, IStoreListener
 						}
 						else if (num < 200 && num > 160)
 						{
-							rad = (57.29578f * (skater[t][x].dir_position_angle - 90));
+							rad = (Mathf.Deg2Rad * (skater[t][x].dir_position_angle - 90));
 							if (Random.Range(0, 2) == 0)
 							{
 								skater[t][x].Throw_Left_Shoulder();
@@ -515,7 +515,7 @@ public partial class game : MonoBehaviour, IStoreListener
 				{
 					skater[i][0].score_angle[x] += (skater[i][0].position_delta - skater[other_t][x].position_delta);
 				}
-				else if (skater[i][x].score_angle[x] < 0)
+				else if (skater[i][0].score_angle[x] < 0)
 				{
 					skater[i][0].score_angle[x] = 0;
 				}
@@ -531,7 +531,7 @@ public partial class game : MonoBehaviour, IStoreListener
 					}
 					else
 					{
-						scoring_on = false;
+						skater[i][0].scoring_on[x] = false;
 					}
 				}
 				else
@@ -549,7 +549,7 @@ public partial class game : MonoBehaviour, IStoreListener
 						}
 						else
 						{
-							scoring_on = false;
+							skater[i][0].scoring_on[x] = false;
 						}
 					}
 				}

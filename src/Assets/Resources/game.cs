@@ -75,6 +75,7 @@ public partial class game : MonoBehaviour, IStoreListener
 						/////////////////// next main select teams
 						} else if (tch.position.y < Screen.height*0.93f) {
 							new_game_team_0 = team_index[0];
+							new_game_team_1 = team_index[1];
 							main_panel_select_team_0.texture = Resources.Load(RDLibrary.team_icon[team_index[0]]) as Texture;
 							main_panel_select_team_1.texture = Resources.Load(RDLibrary.team_icon[team_index[1]]) as Texture;
 							main_panel_go.SetActive(false);
@@ -518,6 +519,7 @@ public partial class game : MonoBehaviour, IStoreListener
 						if (season_over) {
 							main_mode = MAIN_MODE_MENU;
 							main_panel_go.SetActive(true);
+							main_season_panel_go.SetActive(false);
 							main_playoff_panel_go.SetActive(false);
 							season_over_playoff_message.enabled = false;
 

@@ -157,6 +157,7 @@ public partial class game : MonoBehaviour, IStoreListener
 	private const int MAIN_UNLOCK_PANEL_TEAM = 0;
 	private const int MAIN_UNLOCK_PANEL_VENUE = 1;
 	private const int LOCKER_ROOM_TEAM_SELECTED_TRUE = 1;
+	private const int SCROLLER_TYPE_MAIN = 0;
 	private const int SCROLLER_TYPE_LOCKER_ROOM = 1;
 
 	//Screen

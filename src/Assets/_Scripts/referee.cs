@@ -128,6 +128,7 @@ public class referee : MonoBehaviour
 		else
         {
 			steer = 0;
+			steering = 0;
         }
 
 		if (position_angle < pack_angle - (pack_size / 8) && (pack_angle - position_angle) > pack_size)
@@ -165,7 +166,7 @@ public class referee : MonoBehaviour
 		//adjust the body position to the actual position of the ref
 		body.transform.position = new Vector3(this.transform.position.x, this.transform.position.y - 0.1f, this.transform.position.z);
 		//"steering" the body and animation of the angle of the ref.
-		rad = Mathf.Deg2Rad * this.transform.rotation.y;
+		rad = Mathf.Deg2Rad * this.transform.rotation.eulerAngles.y;
 		r_steer_rotation.x = (Mathf.Cos(rad) * steer) / 5.0f;
 		r_steer_rotation.z = (Mathf.Sin(rad) * steer) / 5.0f;
 		body.transform.rotation = Quaternion.Euler(new Vector3((body.transform.rotation.x + r_dir_rotation.x + r_steer_rotation.x), (body.transform.rotation.y + r_dir_rotation.y + r_steer_rotation.y), (body.transform.rotation.z + r_dir_rotation.z + r_steer_rotation.z)));

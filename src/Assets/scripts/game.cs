@@ -137,7 +137,7 @@ public partial class game : MonoBehaviour
 				for (int a=0;a<4;a++){
 					playoff_round_0_teams[a]=PlayerPrefs.GetInt("playoff_round_0_teams["+a+"]",a);
 				}
-				if (playoff_round==1){
+				if (playoff_round>0){
 					for (int a=0;a<2;a++){
 						playoff_round_1_teams[a]=PlayerPrefs.GetInt("playoff_round_1_teams["+a+"]",a);
 					}

@@ -218,6 +218,7 @@ public partial class game : MonoBehaviour, IStoreListener {
 				if (round_started == true) {
 					DestroyLevel();
 					ChangeState(0);
+					return;
 				}
 			}
 		}

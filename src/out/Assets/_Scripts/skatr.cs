@@ -454,10 +454,10 @@ public class skatr : MonoBehaviour
 	private static void FindBonesRequiredToExpose(List<string> exposedBones, Transform transform)
 	{
 		int childCount = transform.childCount;
-		exposedBones.Add(transform.parent.name);
+		exposedBones.Add(transform.name);
 		for (int i = 0; i < childCount; i++)
 		{
-			if (transform.parent == null)
+			if (transform.parent != null)
 			{
 				FindBonesRequiredToExpose(exposedBones, transform.GetChild(i));
 			}
@@ -1171,6 +1171,7 @@ public class skatr : MonoBehaviour
 				thrust_timer += Time.deltaTime;
 				if (thrust_timer > 0.2f)
 				{
+					thrust_timer = 0f;
 					audios_thrust.pitch = 1f;
 					audios_thrust.volume = 0.5f;
 					audios_thrust.PlayOneShot(audio_thrust[UnityEngine.Random.Range(0, audio_thrust.Length)]);
@@ -1201,7 +1202,6 @@ public class skatr : MonoBehaviour
 					{
 						thrust_next_side = 0;
 					}
-					thrust_timer = 0f;
 				}
 				else
 				{
@@ -1315,7 +1315,7 @@ public class skatr : MonoBehaviour
 			if (!is_down)
 			{
 				rb.AddForce(force_direction.x, force_direction.y, force_direction.z);
-				rad = 0.017453292f * base.transform.rotation.y;
+				rad = 0.017453292f * base.transform.rotation.eulerAngles.y;
 				skr_steer_rotation.x = Mathf.Cos(rad) * (steer * 20f + auto_steer);
 				skr_steer_rotation.z = Mathf.Sin(rad) * (steer * 20f + auto_steer);
 				if (Mathf.Abs(skr_steer_rotation.x) > 20f)
@@ -1679,7 +1679,7 @@ public class skatr : MonoBehaviour
 		if (hit_timer > 0f)
 		{
 			hit_timer -= Time.deltaTime;
-			hit_strength = strength * hit_timer;
+			hit_strength = hit_strength * hit_timer / (hit_timer + Time.deltaTime);
 			rad = 0.017453292f * hit_angle;
 			shove.x = Mathf.Cos(rad) * (hit_strength * 0.1f);
 			shove.z = Mathf.Sin(rad) * (hit_strength * 0.1f);

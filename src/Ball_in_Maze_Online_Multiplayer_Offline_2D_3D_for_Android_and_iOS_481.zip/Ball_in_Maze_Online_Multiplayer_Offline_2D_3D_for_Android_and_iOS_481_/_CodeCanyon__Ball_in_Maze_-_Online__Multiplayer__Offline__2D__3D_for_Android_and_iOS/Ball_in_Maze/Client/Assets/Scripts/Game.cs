@@ -512,7 +512,7 @@ public partial class game : MonoBehaviour, IStoreListener
 
                             if (jam_started_thrust_timer > 0)
                             {
-                                jam_started_thrust_timer -= Time.deltaTime;
+                                jam_started_thrust_timer -= Time.deltaTime / (2 * skaters);
                                 jam_started_thrust_speed -= Time.deltaTime;
 
                                 if (jam_started_thrust_speed <= 0)
