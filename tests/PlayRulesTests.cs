@@ -121,7 +121,6 @@ public class PlayRulesTests
 			skatr[][] s = Derby.Skaters(p);
 			for (int x = 1; x < 3; x++)
 			{
-				s[0][0].Throw_Right_Shoulder();
 				if (x == 1)
 				{
 					s[1][x].Throw_Right_Hip();
@@ -131,12 +130,7 @@ public class PlayRulesTests
 					s[1][x].Throw_Left_Hip();
 				}
 				s[0][0].stamina = 0;
-				s[1][x].stamina = 0;
-				s[0][0].b_col[0].collided = true;
-				s[0][0].b_col[0].other_t = 1;
-				s[0][0].b_col[0].other_x = x;
-				p.Call("Do_Collision", 0, 0);
-				Assert.Equal(x == 2, s[1][x].is_down);
+				Assert.Equal(x == 2, Hit(p, 1, x, 0).is_down);
 				Assert.Equal(x == 2, s[0][0].is_down);
 			}
 		}

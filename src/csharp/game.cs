@@ -45,7 +45,6 @@ public partial class game : MonoBehaviour, IStoreListener
 	bool screen_cracked;
 	bool do_both_hit;
 	bool do_hit;
-	bool scoring_on;
 	bool should_score;
 	Touch tch;
 	
