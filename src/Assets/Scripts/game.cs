@@ -12,7 +12,7 @@ public partial class game : MonoBehaviour, IStoreListener
 {
 	public game()
 	{
-		//Members declared in src/csharp/game.cs
+		//Members declared in game.PlayRules.cs
 		team_index = new int[] { 0, 1 };
 		down = new AudioClip[4];
 		ui_team = new RawImage[2];
