@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// jobs 2, 3, 4 and 7 of issue 10 (quality, quick match, links, continue), then the bounds of the menus' prev and next
+// the quality, a quick match, the links and the continue panel, then the bounds of the menus' prev and next
 public class MenuTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// job 5 of issue 10 (purchases), then the money a processed purchase counts up
+// purchases, then the money a processed purchase counts up
 public class PurchaseTests
 {
 	// a store of our own hands out the product, as Unity IAP would to the game

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// job 6 of issue 10 (a season), then the rules of its standings and playoffs
+// a season, then the rules of its standings and playoffs
 public class SeasonTests
 {
 	[Fact]
