@@ -578,10 +578,10 @@ public partial class game : MonoBehaviour, IStoreListener
 
                                     skater[t][x].auto_steer -= 1.2f;
 
-                                    float rv_mag_21 = skater[t][x].rb.velocity.magnitude*0.97f;
+                                    float speed = skater[t][x].rb.velocity.magnitude*0.97f;
 
-                                    jammer_fix.x = Mathf.Cos(rad) * rv_mag_21;
-                                    jammer_fix.z = Mathf.Sin(rad) * rv_mag_21;
+                                    jammer_fix.x = Mathf.Cos(rad) * speed;
+                                    jammer_fix.z = Mathf.Sin(rad) * speed;
                                     jammer_fix.y = skater[t][x].rb.velocity.y;
 
                                     skater[t][x].rb.velocity = jammer_fix;
@@ -594,10 +594,10 @@ public partial class game : MonoBehaviour, IStoreListener
 
                                     skater[t][x].auto_steer += 1.2f;
 
-                                    float rv_mag_22 = skater[t][x].rb.velocity.magnitude * 0.97f;
+                                    float speed = skater[t][x].rb.velocity.magnitude * 0.97f;
 
-                                    jammer_fix.x = Mathf.Cos(rad) * rv_mag_22;
-                                    jammer_fix.z = Mathf.Sin(rad) * rv_mag_22;
+                                    jammer_fix.x = Mathf.Cos(rad) * speed;
+                                    jammer_fix.z = Mathf.Sin(rad) * speed;
                                     jammer_fix.y = skater[t][x].rb.velocity.y;
 
                                     skater[t][x].rb.velocity = jammer_fix;
@@ -613,10 +613,10 @@ public partial class game : MonoBehaviour, IStoreListener
 
                                     skater[t][x].auto_steer -= 1.2f;
 
-                                    float rv_mag_23 = skater[t][x].rb.velocity.magnitude * 0.97f;
+                                    float speed = skater[t][x].rb.velocity.magnitude * 0.97f;
 
-                                    jammer_fix.x = Mathf.Cos(rad) * rv_mag_23;
-                                    jammer_fix.z = Mathf.Sin(rad) * rv_mag_23;
+                                    jammer_fix.x = Mathf.Cos(rad) * speed;
+                                    jammer_fix.z = Mathf.Sin(rad) * speed;
                                     jammer_fix.y = skater[t][x].rb.velocity.y;
 
                                     skater[t][x].rb.velocity = jammer_fix;
@@ -629,10 +629,10 @@ public partial class game : MonoBehaviour, IStoreListener
 
                                     skater[t][x].auto_steer += 1.2f;
 
-                                    float rv_mag_24 = skater[t][x].rb.velocity.magnitude * 0.97f;
+                                    float speed = skater[t][x].rb.velocity.magnitude * 0.97f;
 
-                                    jammer_fix.x = Mathf.Cos(rad) * rv_mag_24;
-                                    jammer_fix.z = Mathf.Sin(rad) * rv_mag_24;
+                                    jammer_fix.x = Mathf.Cos(rad) * speed;
+                                    jammer_fix.z = Mathf.Sin(rad) * speed;
                                     jammer_fix.y = skater[t][x].rb.velocity.y;
 
                                     skater[t][x].rb.velocity = jammer_fix;
@@ -641,12 +641,12 @@ public partial class game : MonoBehaviour, IStoreListener
                                 {
                                     rad = Mathf.Deg2Rad * skater[t][x].dir_position_angle + skater[t][x].steer;
 
-                                    float rv_mag_25 = skater[t][x].rb.velocity.magnitude * 0.97f;
+                                    float speed = skater[t][x].rb.velocity.magnitude * 0.97f;
 
                                     skater[t][x].auto_steer += 1.2f;
 
-                                    jammer_fix.x = Mathf.Cos(rad) * rv_mag_25;
-                                    jammer_fix.z = Mathf.Sin(rad) * rv_mag_25;
+                                    jammer_fix.x = Mathf.Cos(rad) * speed;
+                                    jammer_fix.z = Mathf.Sin(rad) * speed;
                                     jammer_fix.y = skater[t][x].rb.velocity.y;
 
                                     skater[t][x].rb.velocity = jammer_fix;

@@ -411,26 +411,26 @@ public partial class game : MonoBehaviour, IStoreListener
 			{
 				if (Get_Distance(t, x, skater[t][x].other_team, xx) < 0.6f)
 				{
-					float num = Mathf.Atan2((balls[t][x].transform.position.x - balls[skater[t][x].other_team][xx].transform.position.x), (balls[t][x].transform.position.z - balls[skater[t][x].other_team][xx].transform.position.z)) * Mathf.Rad2Deg;
+					float other_angle = Mathf.Atan2((balls[t][x].transform.position.x - balls[skater[t][x].other_team][xx].transform.position.x), (balls[t][x].transform.position.z - balls[skater[t][x].other_team][xx].transform.position.z)) * Mathf.Rad2Deg;
 					
-					if (num < 0)
+					if (other_angle < 0)
 					{
-						num += 360;
+						other_angle += 360;
 					}
-					num += (skater[t][x].dir_position_angle);
+					other_angle += (skater[t][x].dir_position_angle);
 
-					if (num < 0)
+					if (other_angle < 0)
 					{
-						num += 360;
+						other_angle += 360;
 					}
-					else if (num > 360)
+					else if (other_angle > 360)
 					{
-						num -= 360;
+						other_angle -= 360;
 					}
 
 					if (!skater[t][x].thrown)
 					{
-						if (num < 20 || num > 340)
+						if (other_angle < 20 || other_angle > 340)
 						{
 							rad = (Mathf.Deg2Rad * (skater[t][x].dir_position_angle - 90));
 							if (Random.Range(0, 2) == 0)
@@ -448,7 +448,7 @@ public partial class game : MonoBehaviour, IStoreListener
 							}
 
 						}
-						else if (num < 200 && num > 160)
+						else if (other_angle < 200 && other_angle > 160)
 						{
 							rad = (Mathf.Deg2Rad * (skater[t][x].dir_position_angle - 90));
 							if (Random.Range(0, 2) == 0)

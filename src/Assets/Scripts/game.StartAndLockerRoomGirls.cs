@@ -206,8 +206,8 @@ public partial class game: MonoBehaviour, IStoreListener {
         whip_rb=whip_go.AddComponent<Rigidbody>();
         whip_rb.collisionDetectionMode=CollisionDetectionMode.ContinuousDynamic;
         whip_bc=whip_go.AddComponent<BoxCollider>();
-        MeshRenderer whipmesh=whip_go.GetComponentInChildren<MeshRenderer>();
-        whipmesh.material.mainTexture=Resources.Load("Texture/ad_colors") as Texture;
+        MeshRenderer item_mr=whip_go.GetComponentInChildren<MeshRenderer>();
+        item_mr.material.mainTexture=Resources.Load("Texture/ad_colors") as Texture;
         whip_bc.center=new Vector3(0,0,0);
         whip_bc.size=new Vector3(.9f,.006f,.9f);
         // GRENADE 
@@ -218,8 +218,8 @@ public partial class game: MonoBehaviour, IStoreListener {
         grenade_rb.mass=.01f;
         grenade_rb.collisionDetectionMode=CollisionDetectionMode.ContinuousDynamic;
         grenade_bc=grenade_go.AddComponent<BoxCollider>();
-        whipmesh=grenade_go.GetComponentInChildren<MeshRenderer>();
-        whipmesh.material.mainTexture=Resources.Load("Texture/pink_tutu") as Texture;
+        item_mr=grenade_go.GetComponentInChildren<MeshRenderer>();
+        item_mr.material.mainTexture=Resources.Load("Texture/pink_tutu") as Texture;
         grenade_bc.center=new Vector3(0,.1f,0);
         grenade_bc.size=new Vector3(.2f,.17f,.2f);
 		// MINE 

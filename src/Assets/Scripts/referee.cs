@@ -79,16 +79,16 @@ public class referee : MonoBehaviour
 		body = Instantiate(Resources.Load("referee"), new Vector3(0.0f, 0.0f, 3f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
 		body.transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
 		//material renders
-		SkinnedMeshRenderer[] tmp_object = body.GetComponentsInChildren<SkinnedMeshRenderer>();
-		for (int i = 0; i < tmp_object.Length; i++)
+		SkinnedMeshRenderer[] body_mr = body.GetComponentsInChildren<SkinnedMeshRenderer>();
+		for (int i = 0; i < body_mr.Length; i++)
 		{
-			tmp_object[i].material = new Material(Shader.Find("Mobile/Diffuse"));
-			tmp_object[i].material.mainTexture = Resources.Load("Texture/referee") as Texture;
+			body_mr[i].material = new Material(Shader.Find("Mobile/Diffuse"));
+			body_mr[i].material.mainTexture = Resources.Load("Texture/referee") as Texture;
 
-			tmp_object[i].lightProbeUsage = UnityEngine.Rendering.LightProbeUsage.Off;
-			tmp_object[i].reflectionProbeUsage = UnityEngine.Rendering.ReflectionProbeUsage.Off;
-			tmp_object[i].receiveShadows = false;
-			tmp_object[i].motionVectors = false;
+			body_mr[i].lightProbeUsage = UnityEngine.Rendering.LightProbeUsage.Off;
+			body_mr[i].reflectionProbeUsage = UnityEngine.Rendering.ReflectionProbeUsage.Off;
+			body_mr[i].receiveShadows = false;
+			body_mr[i].motionVectors = false;
 		}
 		//some collider size
 		sc.radius = 0.09f;

@@ -188,10 +188,10 @@ public class skatr : MonoBehaviour
 			{
 				if (special_loaded[index] == 0)
 				{
-					Transform[] now = (skr_go[(special_go[index])]).GetComponentsInChildren<Transform>();
-					for (int index3 = 0; index3 < now.Length; index3++)
+					Transform[] special_parts = skr_go[special_go[index]].GetComponentsInChildren<Transform>();
+					for (int p = 0; p < special_parts.Length; p++)
 					{
-						Destroy((now[index3]).gameObject);
+						Destroy(special_parts[p].gameObject);
 					}
 				}
 			}
@@ -235,20 +235,20 @@ public class skatr : MonoBehaviour
 		body_rb = new Rigidbody[11];
 		for (int index = 0; index < body_cc.Length; index++)
 		{
-			Transform[] now = (skr_go[(RDLibrary.uniform_collider_part_number[RDLibrary.team_uniform_type[team_index]][index])]).GetComponentsInChildren<Transform>();
-			GameObject now2 = (now[RDLibrary.uniform_collider_transform[index]].parent).gameObject;
-			body_cc[index] = now2.AddComponent<CapsuleCollider>();
+			Transform[] bones = skr_go[RDLibrary.uniform_collider_part_number[RDLibrary.team_uniform_type[team_index]][index]].GetComponentsInChildren<Transform>();
+			GameObject limb = bones[RDLibrary.uniform_collider_transform[index]].parent.gameObject;
+			body_cc[index] = limb.AddComponent<CapsuleCollider>();
 			body_cc[index].name = RDLibrary.uniform_collider_body_string[index] + "[" + team + "][" + skater_number + "]";
 			if (index == 3)
 			{
 				if (RDLibrary.player_weapon[team_index][skater_index] == 1)
 				{
 					has_bat = true;
-					bat = Instantiate(Resources.Load("baseball_bat"), new Vector3(now2.transform.position.x + 0.03f, now2.transform.position.y - 0.02f, now2.transform.position.z + 0.02f), Quaternion.Euler(new Vector3(20f, 0f, -90f))) as GameObject;
+					bat = Instantiate(Resources.Load("baseball_bat"), new Vector3(limb.transform.position.x + 0.03f, limb.transform.position.y - 0.02f, limb.transform.position.z + 0.02f), Quaternion.Euler(new Vector3(20f, 0f, -90f))) as GameObject;
 					bat.GetComponentInChildren<MeshRenderer>().material = new Material(Shader.Find("Mobile/Diffuse"));
 					bat.GetComponentInChildren<MeshRenderer>().material.SetTexture("_MainTex", Resources.Load("Texture/baseball_bat") as Texture);
 					bat.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-					bat.transform.SetParent(now2.transform);
+					bat.transform.SetParent(limb.transform);
 					bat_sc = bat.AddComponent<SphereCollider>();
 					bat_sc.name = "bat:col";
 					bat_sc.radius = 0.05f;
@@ -264,72 +264,72 @@ public class skatr : MonoBehaviour
 				else if (RDLibrary.player_weapon[team_index][skater_index] == 2)
 				{
 					has_chain = true;
-					chain[0] = Instantiate(Resources.Load("chain_link"), new Vector3(now2.transform.position.x + 0.01f, now2.transform.position.y, now2.transform.position.z), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+					chain[0] = Instantiate(Resources.Load("chain_link"), new Vector3(limb.transform.position.x + 0.01f, limb.transform.position.y, limb.transform.position.z), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
 					chain[0].transform.localScale = new Vector3(1f, 1f, 1f);
 					chain[0].transform.rotation = Quaternion.Euler(new Vector3(0f, 90f, 0f));
-					chain[0].transform.SetParent(now2.transform);
+					chain[0].transform.SetParent(limb.transform);
 					chain[0].name = "chain[root]";
 					chain[0].GetComponentInChildren<MeshRenderer>().material = new Material(Shader.Find("Mobile/Diffuse"));
 					chain[0].GetComponentInChildren<MeshRenderer>().material.SetTexture("_MainTex", Resources.Load("Texture/floor") as Texture);
 					chain_rb[0] = chain[0].AddComponent<Rigidbody>();
 					chain_rb[0].isKinematic = true;
 					chain_hj[0] = chain[0].AddComponent<HingeJoint>();
-					for (int index2 = 1; index2 < chain.Length; index2++)
+					for (int link = 1; link < chain.Length; link++)
 					{
-						if (index2 < chain.Length - 1)
+						if (link < chain.Length - 1)
 						{
-							chain[index2] = Instantiate(Resources.Load("chain_link"), new Vector3(now2.transform.position.x + 0.01f, now2.transform.position.y - 0.045f * index2, now2.transform.position.z), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+							chain[link] = Instantiate(Resources.Load("chain_link"), new Vector3(limb.transform.position.x + 0.01f, limb.transform.position.y - 0.045f * link, limb.transform.position.z), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
 						}
 						else
 						{
-							chain[index2] = Instantiate(Resources.Load("spike_ball"), new Vector3(now2.transform.position.x + 0.03f, now2.transform.position.y - 0.03f - 0.03f * index2, now2.transform.position.z), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+							chain[link] = Instantiate(Resources.Load("spike_ball"), new Vector3(limb.transform.position.x + 0.03f, limb.transform.position.y - 0.03f - 0.03f * link, limb.transform.position.z), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
 						}
-						chain_rb[index2] = chain[index2].AddComponent<Rigidbody>();
-						chain_hj[index2] = chain[index2].AddComponent<HingeJoint>();
-						chain_rb[index2].mass = 100f;
-						chain_rb[index2].angularDrag = 0.5f;
-						if (index2 % 2 == 0)
+						chain_rb[link] = chain[link].AddComponent<Rigidbody>();
+						chain_hj[link] = chain[link].AddComponent<HingeJoint>();
+						chain_rb[link].mass = 100f;
+						chain_rb[link].angularDrag = 0.5f;
+						if (link % 2 == 0)
 						{
-							chain[index2].transform.rotation = Quaternion.Euler(new Vector3(0f, 90f, 0f));
+							chain[link].transform.rotation = Quaternion.Euler(new Vector3(0f, 90f, 0f));
 						}
-						else if (index2 < chain.Length - 1)
+						else if (link < chain.Length - 1)
 						{
-							chain[index2].transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+							chain[link].transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
 						}
 						else
 						{
-							chain[index2].transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
-							chain_sc[index2] = chain[index2].AddComponent<SphereCollider>();
-							chain_sc[index2].radius = 0.083f;
-							chain_sc[index2].name = "chain:col";
+							chain[link].transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+							chain_sc[link] = chain[link].AddComponent<SphereCollider>();
+							chain_sc[link].radius = 0.083f;
+							chain_sc[link].name = "chain:col";
 							if (!is_locker_room_girl)
 							{
-								chain_sc[index2].isTrigger = true;
+								chain_sc[link].isTrigger = true;
 							}
-							Physics.IgnoreCollision(chain_sc[index2], sc);
-							Physics.IgnoreCollision(chain_sc[index2], shoulder_cc);
-							Physics.IgnoreCollision(chain_sc[index2], hip_cc);
-							chain_rb[index2].mass = 100f;
-							chain_rb[index2].angularDrag = 0.5f;
-							b_col[2] = chain[index2].AddComponent<body_collish>();
+							Physics.IgnoreCollision(chain_sc[link], sc);
+							Physics.IgnoreCollision(chain_sc[link], shoulder_cc);
+							Physics.IgnoreCollision(chain_sc[link], hip_cc);
+							chain_rb[link].mass = 100f;
+							chain_rb[link].angularDrag = 0.5f;
+							b_col[2] = chain[link].AddComponent<body_collish>();
 							b_col[2].team = team;
 							b_col[2].number = skater_number;
 						}
-						chain[index2].name = "chain[" + index2 + "]";
-						chain[index2].GetComponentInChildren<MeshRenderer>().material = new Material(Shader.Find("Mobile/Diffuse"));
-						chain[index2].GetComponentInChildren<MeshRenderer>().material.SetTexture("_MainTex", Resources.Load("Texture/floor") as Texture);
-						chain_hj[index2 - 1].axis = new Vector3(1f, 1f, 1f);
-						chain_hj[index2].connectedBody = chain_rb[index2 - 1];
-						chain_hj[index2].connectedAnchor = new Vector3(0f, 0.9f, 0f);
+						chain[link].name = "chain[" + link + "]";
+						chain[link].GetComponentInChildren<MeshRenderer>().material = new Material(Shader.Find("Mobile/Diffuse"));
+						chain[link].GetComponentInChildren<MeshRenderer>().material.SetTexture("_MainTex", Resources.Load("Texture/floor") as Texture);
+						chain_hj[link - 1].axis = new Vector3(1f, 1f, 1f);
+						chain_hj[link].connectedBody = chain_rb[link - 1];
+						chain_hj[link].connectedAnchor = new Vector3(0f, 0.9f, 0f);
 					}
 				}
 			}
 			Physics.IgnoreCollision(body_cc[index], sc);
 			Physics.IgnoreCollision(body_cc[index], shoulder_cc);
 			Physics.IgnoreCollision(body_cc[index], hip_cc);
-			for (int index4 = index - 1; index4 > -1; index4--)
+			for (int other = index - 1; other > -1; other--)
 			{
-				Physics.IgnoreCollision(body_cc[index], body_cc[index4]);
+				Physics.IgnoreCollision(body_cc[index], body_cc[other]);
 			}
 			body_cc[index].center = RDLibrary.uniform_collider_body_center[RDLibrary.team_uniform_type[team_index]][index];
 			if (index == 5)
@@ -384,8 +384,8 @@ public class skatr : MonoBehaviour
 		}
 		for (int index = 0; index < skr_mr.Length; index++)
 		{
-			Material[] now3 = skr_mr[index].materials;
-			for (int index5 = 0; index5 < now3.Length; index5++)
+			Material[] materials = skr_mr[index].materials;
+			for (int m = 0; m < materials.Length; m++)
 			{
 			}
 		}
@@ -417,9 +417,9 @@ public class skatr : MonoBehaviour
 			Physics.IgnoreCollision(indicator_bc, sc);
 			Physics.IgnoreCollision(indicator_bc, shoulder_cc);
 			Physics.IgnoreCollision(indicator_bc, hip_cc);
-			for (int index6 = 0; index6 < body_cc.Length; index6++)
+			for (int i = 0; i < body_cc.Length; i++)
 			{
-				Physics.IgnoreCollision(indicator_bc, body_cc[index6]);
+				Physics.IgnoreCollision(indicator_bc, body_cc[i]);
 			}
 			indicator.transform.localScale = new Vector3(2.5f, 2f, 2.5f);
 		}
@@ -446,9 +446,9 @@ public class skatr : MonoBehaviour
 	private void OptimizeAnimator()
 	{
 		List<string> list = new List<string>();
-		List<string> list2 = new List<string>();
-		FindBonesRequiredToExpose(list2, skr_go[13]);
-		AnimatorUtility.OptimizeTransformHierarchy(skr, list2.ToArray());
+		List<string> exposed_bones = new List<string>();
+		FindBonesRequiredToExpose(exposed_bones, skr_go[13]);
+		AnimatorUtility.OptimizeTransformHierarchy(skr, exposed_bones.ToArray());
 	}
 
 	private static void FindBonesRequiredToExpose(List<string> exposedBones, Transform transform)
@@ -971,23 +971,23 @@ public class skatr : MonoBehaviour
 			}
 			else
 			{
-				int now = UnityEngine.Random.Range(0, 5);
+				int pose = UnityEngine.Random.Range(0, 5);
 				locker_room_girl_animate_timer = 3f + (float)UnityEngine.Random.Range(0, 200) / 100f;
-				if (now == 0)
+				if (pose == 0)
 				{
 					a.SetTrigger("pose_0");
 					locker_room_girl_animate_timer = 3f;
 				}
-				else if (now == 1)
+				else if (pose == 1)
 				{
 					a.SetTrigger("pose_1");
 					locker_room_girl_animate_timer = 4f;
 				}
-				else if (now == 2)
+				else if (pose == 2)
 				{
 					a.SetTrigger("gesture");
 				}
-				else if (now == 3)
+				else if (pose == 3)
 				{
 					a.SetTrigger("shoulder_r");
 				}
