@@ -228,20 +228,20 @@ public partial class game : MonoBehaviour, IStoreListener
 
                         if (bonus_vector[c].x < 0f)
                         {
-                            x = -RDLibrary.venue_straightaway_edge[venue_index] + ((float)UnityEngine.Random.Range(0, 200) / 100f * 1f);
+                            x = -RDLibrary.venue_straightaway_edge[venue_index] + (UnityEngine.Random.Range(0, 200) / 100f * 1f);
                         }
                         else
                         {
-                            x = RDLibrary.venue_straightaway_edge[venue_index] + ((float)UnityEngine.Random.Range(0, 200) / 100f * -1f);
+                            x = RDLibrary.venue_straightaway_edge[venue_index] + (UnityEngine.Random.Range(0, 200) / 100f * -1f);
                         }
 
                         if (bonus_vector[c].z < 0f)
                         {
-                            z = -RDLibrary.venue_min_radius[venue_index] + ((float)UnityEngine.Random.Range(0, 200) / 100f * 1f);
+                            z = -RDLibrary.venue_min_radius[venue_index] + (UnityEngine.Random.Range(0, 200) / 100f * 1f);
                         }
                         else
                         {
-                            z = RDLibrary.venue_min_radius[venue_index] + ((float)UnityEngine.Random.Range(0, 200) / 100f * -1f);
+                            z = RDLibrary.venue_min_radius[venue_index] + (UnityEngine.Random.Range(0, 200) / 100f * -1f);
                         }
 
                         whip_go.transform.position = new Vector3(bonus_vector[c].x + x, bonus_vector[c].y, z + bonus_vector[c].z);
@@ -309,20 +309,20 @@ public partial class game : MonoBehaviour, IStoreListener
 
                         if (bonus_vector[c].x < 0f)
                         {
-                            x = -RDLibrary.venue_straightaway_edge[venue_index] + ((float)UnityEngine.Random.Range(0, 200) / 100f * 1f);
+                            x = -RDLibrary.venue_straightaway_edge[venue_index] + (UnityEngine.Random.Range(0, 200) / 100f * 1f);
                         }
                         else
                         {
-                            x = RDLibrary.venue_straightaway_edge[venue_index] + ((float)UnityEngine.Random.Range(0, 200) / 100f * -1f);
+                            x = RDLibrary.venue_straightaway_edge[venue_index] + (UnityEngine.Random.Range(0, 200) / 100f * -1f);
                         }
 
                         if (bonus_vector[c].z < 0f)
                         {
-                            z = -RDLibrary.venue_min_radius[venue_index] + ((float)UnityEngine.Random.Range(0, 200) / 100f * 1f);
+                            z = -RDLibrary.venue_min_radius[venue_index] + (UnityEngine.Random.Range(0, 200) / 100f * 1f);
                         }
                         else
                         {
-                            z = RDLibrary.venue_min_radius[venue_index] + ((float)UnityEngine.Random.Range(0, 200) / 100f * -1f);
+                            z = RDLibrary.venue_min_radius[venue_index] + (UnityEngine.Random.Range(0, 200) / 100f * -1f);
                         }
 
                         grenade_go.transform.position = new Vector3(bonus_vector[c].x + x, bonus_vector[c].y, z + bonus_vector[c].z);
@@ -401,20 +401,20 @@ public partial class game : MonoBehaviour, IStoreListener
 
                         if (bonus_vector[c].x < 0f)
                         {
-                            x = -RDLibrary.venue_straightaway_edge[venue_index] + ((float)UnityEngine.Random.Range(0, 200) / 100f * 1f);
+                            x = -RDLibrary.venue_straightaway_edge[venue_index] + (UnityEngine.Random.Range(0, 200) / 100f * 1f);
                         }
                         else
                         {
-                            x = RDLibrary.venue_straightaway_edge[venue_index] + ((float)UnityEngine.Random.Range(0, 200) / 100f * -1f);
+                            x = RDLibrary.venue_straightaway_edge[venue_index] + (UnityEngine.Random.Range(0, 200) / 100f * -1f);
                         }
 
                         if (bonus_vector[c].z < 0f)
                         {
-                            z = -RDLibrary.venue_min_radius[venue_index] + ((float)UnityEngine.Random.Range(0, 200) / 100f * 1f);
+                            z = -RDLibrary.venue_min_radius[venue_index] + (UnityEngine.Random.Range(0, 200) / 100f * 1f);
                         }
                         else
                         {
-                            z = RDLibrary.venue_min_radius[venue_index] + ((float)UnityEngine.Random.Range(0, 200) / 100f * -1f);
+                            z = RDLibrary.venue_min_radius[venue_index] + (UnityEngine.Random.Range(0, 200) / 100f * -1f);
                         }
 
                         land_mine_mr.material.mainTexture = land_mine_texture[0];

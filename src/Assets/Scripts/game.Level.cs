@@ -163,7 +163,7 @@ public partial class game : MonoBehaviour {
 			}
 		}
 		timer = JAM_LENGTH;
-		f_min = (float)timer / 60;
+		f_min = timer / 60;
 		f_sec = timer - ((int)f_min * 60);
 		min = (int)f_min;
 		sec = (int)f_sec;

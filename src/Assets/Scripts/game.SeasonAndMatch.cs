@@ -163,7 +163,7 @@ public partial class game : MonoBehaviour
 					season_standings_wlpct[a]=0;
 					}
 				}else{
-				season_standings_wlpct[a]=(float)season_standings_won[a]/((float)season_standings_won[a]+(float)season_standings_lost[a]);
+				season_standings_wlpct[a]=(float)season_standings_won[a]/(season_standings_won[a]+season_standings_lost[a]);
 				}
 				}
 
@@ -274,7 +274,7 @@ public partial class game : MonoBehaviour
 					season_standings_wlpct[a]=0;
 					}
 				}else{
-				season_standings_wlpct[a]=(float)season_standings_won[a]/((float)season_standings_won[a]+(float)season_standings_lost[a]);
+				season_standings_wlpct[a]=(float)season_standings_won[a]/(season_standings_won[a]+season_standings_lost[a]);
 				}
 			}
 			SetSeasonStandings();

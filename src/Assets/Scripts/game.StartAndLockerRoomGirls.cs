@@ -183,7 +183,7 @@ public partial class game: MonoBehaviour, IStoreListener {
         SCREEN_HEIGHT=Screen.height;
         screen_w_mult=(SCREEN_WIDTH/800.0f);
         screen_h_mult=(SCREEN_HEIGHT/600.0f);
-        f_min=(float)timer/60;
+        f_min=timer/60;
         f_sec=timer-((int)f_min*60);
         // ARRAYS 
         balls[0]=new GameObject[5];

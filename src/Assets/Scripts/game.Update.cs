@@ -41,20 +41,20 @@ public partial class game : MonoBehaviour, IStoreListener
 
          if(menu_object_open)
          {
-          if(menu_object_animate_current<(menu_object_target+(float)0.1) && menu_object_grow)
+          if(menu_object_animate_current<(menu_object_target+0.1f) && menu_object_grow)
           {
-           menu_object_animate_current*=(float)1.19;
-           if(menu_object_animate_current>(menu_object_target+(float)0.1))
+           menu_object_animate_current*=1.19f;
+           if(menu_object_animate_current>(menu_object_target+0.1f))
            {
             menu_object_grow=false;
            } 
           }
           else if(menu_object_animate_current>menu_object_target)
           {
-           menu_object_animate_current*=(float)0.98;
+           menu_object_animate_current*=0.98f;
            if(menu_object_animate_current<menu_object_target)
            {
-            menu_object_animate_current=(float)menu_object_target;
+            menu_object_animate_current=menu_object_target;
             menu_object_animate=false;
             menu_object_animate_start=true;
             if(menu_object_type==MENU_OBJECT_LOCKER_ROOM_UNLOCK || menu_object_type==MENU_OBJECT_MAIN_UNLOCK || menu_object_type==MENU_OBJECT_PART_PANEL)
@@ -78,7 +78,7 @@ public partial class game : MonoBehaviour, IStoreListener
          {
           if(menu_object_animate_current<(1.1) && menu_object_grow)
           {
-           menu_object_animate_current*=(float)1.19;
+           menu_object_animate_current*=1.19f;
            if(menu_object_animate_current>1.1)
            {
             menu_object_grow=false;
@@ -86,10 +86,10 @@ public partial class game : MonoBehaviour, IStoreListener
           }
           else if(menu_object_animate_current>menu_object_target)
           {
-           menu_object_animate_current*=(float)0.81;
+           menu_object_animate_current*=0.81f;
            if(menu_object_animate_current<menu_object_target)
            {
-            menu_object_animate_current=(float)menu_object_target;
+            menu_object_animate_current=menu_object_target;
             menu_object_animate=false;
             menu_object_animate_start=true;
             if(menu_object_type==MENU_OBJECT_LOCKER_ROOM_UNLOCK || menu_object_type==MENU_OBJECT_MAIN_UNLOCK || menu_object_type==MENU_OBJECT_PART_PANEL)
@@ -523,8 +523,7 @@ public partial class game : MonoBehaviour, IStoreListener
    for(int mainbg=0; mainbg<main_bgs.Length; ++mainbg)
    {
     size_factor=1+(((400*screen_w_mult)-Mathf.Abs(main_bgs_rt[mainbg].anchoredPosition.x))/(400*screen_w_mult));
-    Vector2 size_def = new Vector2(((100*screen_w_mult)*scroller_mult)*size_factor,((100*screen_h_mult)*scroller_mult)*size_factor);
-    main_bgs_rt[mainbg].sizeDelta = size_def; 
+    main_bgs_rt[mainbg].sizeDelta = new Vector2(((100*screen_w_mult)*scroller_mult)*size_factor,((100*screen_h_mult)*scroller_mult)*size_factor);
     main_bgs_rt[mainbg].anchoredPosition = new Vector2((main_icon_loc_x*(mainbg))+scroller,main_bgs_rt[mainbg].anchoredPosition.y);
   
     if((main_icon_arranged[main_icon_arranged.Length-1]!=last_scroller_team_forward))
@@ -599,7 +598,7 @@ public partial class game : MonoBehaviour, IStoreListener
    locker_room_cam_dynamic_pos=locker_room_camera.transform.position;
    if(locker_room_cam_dynamic_total.x<(0.01f) && locker_room_cam_dynamic_total.x>(-0.01f))
    {
-    locker_room_cam_dynamic_total.x=(((float)Random.Range((0),(51)) / 1000))-(float)(0.025);
+    locker_room_cam_dynamic_total.x=((float)Random.Range(0,51) / 1000)-0.025f;
     if((locker_room_cam_dynamic_total.x<(0) && (locker_room_camera.transform.position.x-locker_room_cam_dynamic_total.x)>(RDLibrary.natural_camera_position[natural_camera_state].x)+RDLibrary.natural_camera_delta_x[natural_camera_state]) || (locker_room_cam_dynamic_total.x>(0) && (locker_room_camera.transform.position.x-locker_room_cam_dynamic_total.x)<(RDLibrary.natural_camera_position[natural_camera_state].x)-RDLibrary.natural_camera_delta_x[natural_camera_state]))
     {
      locker_room_cam_dynamic_total.x*=-1;
@@ -612,7 +611,7 @@ public partial class game : MonoBehaviour, IStoreListener
    }
    if(locker_room_cam_dynamic_total.y<(0.01f) && locker_room_cam_dynamic_total.y>(-0.01f))
    {
-    locker_room_cam_dynamic_total.y=(((float)Random.Range((0),(11)) / 1000))-(float)(0.005);
+    locker_room_cam_dynamic_total.y=((float)Random.Range(0,11) / 1000)-0.005f;
     if((locker_room_cam_dynamic_total.y<(0) && (locker_room_camera.transform.position.y-locker_room_cam_dynamic_total.y)>(RDLibrary.natural_camera_position[natural_camera_state].y)+RDLibrary.natural_camera_delta_y[natural_camera_state]) || (locker_room_cam_dynamic_total.y>(0) && (locker_room_camera.transform.position.y-locker_room_cam_dynamic_total.y)<(RDLibrary.natural_camera_position[natural_camera_state].y)-RDLibrary.natural_camera_delta_y[natural_camera_state]))
     {
      locker_room_cam_dynamic_total.y*=-1;
@@ -625,7 +624,7 @@ public partial class game : MonoBehaviour, IStoreListener
    }
    if(locker_room_cam_dynamic_total.z<(0.01f) && locker_room_cam_dynamic_total.z>(-0.01f))
    {
-    locker_room_cam_dynamic_total.z=(((float)Random.Range((0),(51)) / 1000))-(float)(0.025);
+    locker_room_cam_dynamic_total.z=((float)Random.Range(0,51) / 1000)-0.025f;
     locker_room_cam_dynamic_amt.z=locker_room_cam_dynamic_total.z/30;
    }
    else

@@ -10,7 +10,6 @@ public class skatr : MonoBehaviour
 		power = 65.5f;
 		STRAIGHTAWAY_POS = 2.8f;
 		AUTO_THRUST_DELAY = 0.01f;
-		start_vector = default(Vector3);
 		stamina = 3f;
 		max_stamina = 3f;
 		auto = true;
@@ -33,7 +32,6 @@ public class skatr : MonoBehaviour
 		special_go = new int[] { 2, 3, 4, 8, 9, 259, 260, 261, 262, 263, 264 };
 		score_angle = new float[5];
 		scoring_on = new bool[5];
-		force_direction = default(Vector3);
 		winded = 1f;
 		did_rail_collision_penalty_timer = 2f;
 		shove = new Vector3(0f, 0f, 0f);
@@ -60,7 +58,7 @@ public class skatr : MonoBehaviour
 
 	private void Start()
 	{
-		start_wait_animation_timer = (float)UnityEngine.Random.Range(0, 200) / 100f;
+		start_wait_animation_timer = UnityEngine.Random.Range(0, 200) / 100f;
 	}
 
 	public void DestroyBody()
@@ -229,8 +227,8 @@ public class skatr : MonoBehaviour
 		hip_cc.center = new Vector3(0f, 0f, 0f);
 		hip_cc.isTrigger = true;
 		Physics.IgnoreCollision(hip_cc, sc);
-		hip_t = (skr_go[(143)]).GetComponentsInChildren<Transform>()[0];
-		shoulder_t = (skr_go[(163)]).GetComponentsInChildren<Transform>()[0];
+		hip_t = skr_go[143].GetComponentsInChildren<Transform>()[0];
+		shoulder_t = skr_go[163].GetComponentsInChildren<Transform>()[0];
 		body_cc = new CapsuleCollider[11];
 		body_rb = new Rigidbody[11];
 		for (int index = 0; index < body_cc.Length; index++)
@@ -397,11 +395,10 @@ public class skatr : MonoBehaviour
 		torso_y *= 1f - (rb.mass - 1f) * 0.3f;
 		if (is_jammer)
 		{
-			indicator_ref = Instantiate(Resources.Load("ball"), new Vector3(skr.transform.position.x, base.transform.position.y + 0.5f, skr.transform.position.z), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+			indicator_ref = Instantiate(Resources.Load("ball"), new Vector3(skr.transform.position.x, transform.position.y + 0.5f, skr.transform.position.z), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
 			indicator_ref.name = "indicator[" + team + "]";
-			MeshRenderer now4 = indicator_ref.GetComponentInChildren<MeshRenderer>();
-			now4.enabled = false;
-			indicator = Instantiate(Resources.Load("star"), new Vector3(skr.transform.position.x, base.transform.position.y + 1.72f, skr.transform.position.z), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+			indicator_ref.GetComponentInChildren<MeshRenderer>().enabled = false;
+			indicator = Instantiate(Resources.Load("star"), new Vector3(skr.transform.position.x, transform.position.y + 1.72f, skr.transform.position.z), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
 			indicator.isStatic = true;
 			indicator_rb = indicator.AddComponent<Rigidbody>();
 			indicator_rb.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
@@ -439,13 +436,12 @@ public class skatr : MonoBehaviour
 		{
 			me_thrust = false;
 		}
-		locker_room_girl_animate_timer = 0.2f + (float)UnityEngine.Random.Range(0, 200) / 100f;
+		locker_room_girl_animate_timer = 0.2f + UnityEngine.Random.Range(0, 200) / 100f;
 		locker_room_girl_rotation = 25 + UnityEngine.Random.Range(0, 55);
 	}
 
 	private void OptimizeAnimator()
 	{
-		List<string> list = new List<string>();
 		List<string> exposed_bones = new List<string>();
 		FindBonesRequiredToExpose(exposed_bones, skr_go[13]);
 		AnimatorUtility.OptimizeTransformHierarchy(skr, exposed_bones.ToArray());
@@ -580,12 +576,12 @@ public class skatr : MonoBehaviour
 		{
 			if (hair_style != index)
 			{
-				skr_mr[(index + 4)].enabled = false;
+				skr_mr[index + 4].enabled = false;
 			}
 			else
 			{
-				skr_mr[(index + 4)].enabled = true;
-				mat_hair = skr_mr[(index + 4)].materials;
+				skr_mr[index + 4].enabled = true;
+				mat_hair = skr_mr[index + 4].materials;
 				mat_hair[0].mainTexture = Resources.Load(RDLibrary.hair_string[hair_color]) as Texture;
 			}
 		}
@@ -758,21 +754,21 @@ public class skatr : MonoBehaviour
 	{
 		if (s == 0)
 		{
-			skr_mr[(RDLibrary.SPECIAL_MR_MAP[sp])].enabled = false;
+			skr_mr[RDLibrary.SPECIAL_MR_MAP[sp]].enabled = false;
 			special_loaded[sp] = 0;
 		}
 		else
 		{
-			skr_mr[(RDLibrary.SPECIAL_MR_MAP[sp])].enabled = true;
+			skr_mr[RDLibrary.SPECIAL_MR_MAP[sp]].enabled = true;
 			special_loaded[sp] = 1;
 		}
 		if (team_index == 4)
 		{
-			skr_mr[(RDLibrary.FACEPAINT)].enabled = true;
+			skr_mr[RDLibrary.FACEPAINT].enabled = true;
 		}
 		else
 		{
-			skr_mr[(RDLibrary.FACEPAINT)].enabled = false;
+			skr_mr[RDLibrary.FACEPAINT].enabled = false;
 		}
 		if (team_index == 10)
 		{
@@ -961,7 +957,7 @@ public class skatr : MonoBehaviour
 
 	private void FixedUpdateLockerRoom()
 	{
-		skr.transform.rotation = Quaternion.Euler(new Vector3(0f, (float)locker_room_girl_rotation + locker_room_mod_mode_rotation, 0f));
+		skr.transform.rotation = Quaternion.Euler(new Vector3(0f, locker_room_girl_rotation + locker_room_mod_mode_rotation, 0f));
 		locker_room_girl_animate_timer -= Time.deltaTime;
 		if (locker_room_girl_animate_timer < 0f)
 		{
@@ -972,7 +968,7 @@ public class skatr : MonoBehaviour
 			else
 			{
 				int pose = UnityEngine.Random.Range(0, 5);
-				locker_room_girl_animate_timer = 3f + (float)UnityEngine.Random.Range(0, 200) / 100f;
+				locker_room_girl_animate_timer = 3f + UnityEngine.Random.Range(0, 200) / 100f;
 				if (pose == 0)
 				{
 					a.SetTrigger("pose_0");
@@ -1059,7 +1055,7 @@ public class skatr : MonoBehaviour
 			{
 				is_down = false;
 				skr_rb.isKinematic = true;
-				base.transform.position = new Vector3(skr.transform.position.x, y_position_when_fell_down, skr.transform.position.z);
+				transform.position = new Vector3(skr.transform.position.x, y_position_when_fell_down, skr.transform.position.z);
 				transform.rotation = Quaternion.Euler(new Vector3(0f, position_angle, 0f));
 				if (is_jammer)
 				{
@@ -1315,7 +1311,7 @@ public class skatr : MonoBehaviour
 			if (!is_down)
 			{
 				rb.AddForce(force_direction.x, force_direction.y, force_direction.z);
-				rad = 0.017453292f * base.transform.rotation.eulerAngles.y;
+				rad = 0.017453292f * transform.rotation.eulerAngles.y;
 				skr_steer_rotation.x = Mathf.Cos(rad) * (steer * 20f + auto_steer);
 				skr_steer_rotation.z = Mathf.Sin(rad) * (steer * 20f + auto_steer);
 				if (Mathf.Abs(skr_steer_rotation.x) > 20f)
@@ -1449,7 +1445,7 @@ public class skatr : MonoBehaviour
 	{
 		if (kinematic)
 		{
-			y_position_when_fell_down = base.transform.position.y;
+			y_position_when_fell_down = transform.position.y;
 			for (int index = 0; index < 5; index++)
 			{
 				score_angle[index] = 0f;
@@ -1463,7 +1459,7 @@ public class skatr : MonoBehaviour
 				winded = 0.01f;
 			}
 			kinematic = false;
-			fall_down_timer = (float)(50 + UnityEngine.Random.Range(0, 100)) / 100f;
+			fall_down_timer = (50 + UnityEngine.Random.Range(0, 100)) / 100f;
 			a.speed = 3f + fall_down_timer;
 			if (UnityEngine.Random.Range(0, 2) == 0)
 			{
