@@ -510,7 +510,7 @@ public partial class game : MonoBehaviour
 			skater[0][0].cam_go.SetActive(false);
 			cam.enabled=true;
 
-		}else if (t==1||!fol){
+		}else if (t==CAMERA_PERSP||!fol){
 			follow=true;
 			skater[0][0].cam_go.SetActive(true);
 			cam.enabled=false;

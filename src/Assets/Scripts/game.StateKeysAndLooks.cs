@@ -367,8 +367,8 @@ public partial class game : MonoBehaviour, IStoreListener {
 				locker_room_girl_skatr[locker_room_girl_selected].SetHelmet(locker_room_girl_skatr[locker_room_girl_selected].helmet_color);
 			} else if (x == RDLibrary.CHANGE_HAIR_STYLE) {
 				locker_room_girl_skatr[locker_room_girl_selected].hair_style++;
-				if (locker_room_girl_skatr[locker_room_girl_selected].hair_style > 3) {
-					locker_room_girl_skatr[locker_room_girl_selected].hair_style = 0;
+				if (locker_room_girl_skatr[locker_room_girl_selected].hair_style > RDLibrary.HAIR_STYLE_SHORT) {
+					locker_room_girl_skatr[locker_room_girl_selected].hair_style = RDLibrary.HAIR_STYLE_PONY;
 				}
 				locker_room_girl_skatr[locker_room_girl_selected].SetHair(locker_room_girl_skatr[locker_room_girl_selected].hair_style, locker_room_girl_skatr[locker_room_girl_selected].hair_color);
 			} else if (x == RDLibrary.CHANGE_HAIR_COLOR) {
@@ -379,8 +379,8 @@ public partial class game : MonoBehaviour, IStoreListener {
 				locker_room_girl_skatr[locker_room_girl_selected].SetHair(locker_room_girl_skatr[locker_room_girl_selected].hair_style, locker_room_girl_skatr[locker_room_girl_selected].hair_color);
 			} else if (x == RDLibrary.CHANGE_JERSEY_STYLE) {
 				locker_room_girl_skatr[locker_room_girl_selected].jersey_style++;
-				if (locker_room_girl_skatr[locker_room_girl_selected].jersey_style > 3) {
-					locker_room_girl_skatr[locker_room_girl_selected].jersey_style = 0;
+				if (locker_room_girl_skatr[locker_room_girl_selected].jersey_style > RDLibrary.JERSEY_STYLE_LONG_NO_SLEEVE) {
+					locker_room_girl_skatr[locker_room_girl_selected].jersey_style = RDLibrary.JERSEY_STYLE_SHIRT_SLEEVE;
 				}
 				locker_room_girl_skatr[locker_room_girl_selected].SetJersey(locker_room_girl_skatr[locker_room_girl_selected].jersey_style, locker_room_girl_skatr[locker_room_girl_selected].jersey_index, locker_room_girl_skatr[locker_room_girl_selected].jersey_color, locker_room_girl_skatr[locker_room_girl_selected].jersey_undershirt, locker_room_girl_skatr[locker_room_girl_selected].jersey_undershirt_color);
 			} else if (x == RDLibrary.CHANGE_JERSEY_COLOR) {
@@ -417,8 +417,8 @@ public partial class game : MonoBehaviour, IStoreListener {
 				locker_room_girl_skatr[locker_room_girl_selected].SetPants(locker_room_girl_skatr[locker_room_girl_selected].pant_style, locker_room_girl_skatr[locker_room_girl_selected].pant_color);
 			} else if (x == RDLibrary.CHANGE_SOCKS_STYLE) {
 				locker_room_girl_skatr[locker_room_girl_selected].leg_style++;
-				if (locker_room_girl_skatr[locker_room_girl_selected].leg_style > 6) {
-					locker_room_girl_skatr[locker_room_girl_selected].leg_style = 0;
+				if (locker_room_girl_skatr[locker_room_girl_selected].leg_style > RDLibrary.LEGS_STYLE_FISHNET_STOCKING) {
+					locker_room_girl_skatr[locker_room_girl_selected].leg_style = RDLibrary.LEGS_STYLE_BARE;
 				}
 				locker_room_girl_skatr[locker_room_girl_selected].SetLegs(locker_room_girl_skatr[locker_room_girl_selected].leg_sock_color);
 			} else if (x == RDLibrary.CHANGE_SOCKS_COLOR) {
@@ -490,17 +490,17 @@ public partial class game : MonoBehaviour, IStoreListener {
 					locker_room_girl_skatr[locker_room_girl_selected].SetLegs(locker_room_girl_skatr[locker_room_girl_selected].leg_sock_color);
 				}
 			} else if (x == RDLibrary.CHANGE_SOCKS_COLOR) {
-				if (locker_room_girl_skatr[locker_room_girl_selected].leg_style == 0 || locker_room_girl_skatr[locker_room_girl_selected].leg_style == 4) {
+				if (locker_room_girl_skatr[locker_room_girl_selected].leg_style == RDLibrary.LEGS_STYLE_BARE || locker_room_girl_skatr[locker_room_girl_selected].leg_style == RDLibrary.LEGS_STYLE_FISHNET_FULL) {
 					locker_room_girl_skatr[locker_room_girl_selected].leg_sock_color = col;
 				} 
 				
 				if (locker_room_girl_skatr[locker_room_girl_selected].leg_sock_color == col) {
 					locker_room_girl_skatr[locker_room_girl_selected].leg_style++;
-					if (locker_room_girl_skatr[locker_room_girl_selected].leg_style == 0 || locker_room_girl_skatr[locker_room_girl_selected].leg_style > 6) {
-						locker_room_girl_skatr[locker_room_girl_selected].leg_style = 1;
+					if (locker_room_girl_skatr[locker_room_girl_selected].leg_style == RDLibrary.LEGS_STYLE_BARE || locker_room_girl_skatr[locker_room_girl_selected].leg_style > RDLibrary.LEGS_STYLE_FISHNET_STOCKING) {
+						locker_room_girl_skatr[locker_room_girl_selected].leg_style = RDLibrary.LEGS_STYLE_SOCKS;
 					}
-					if (locker_room_girl_skatr[locker_room_girl_selected].leg_style == 4) {
-						locker_room_girl_skatr[locker_room_girl_selected].leg_style = 5;
+					if (locker_room_girl_skatr[locker_room_girl_selected].leg_style == RDLibrary.LEGS_STYLE_FISHNET_FULL) {
+						locker_room_girl_skatr[locker_room_girl_selected].leg_style = RDLibrary.LEGS_STYLE_FISHNET_SOCKS;
 					}
 					locker_room_girl_skatr[locker_room_girl_selected].SetLegs(locker_room_girl_skatr[locker_room_girl_selected].leg_sock_color);
 					locker_room_girl_skatr[locker_room_girl_selected].SetLegs(locker_room_girl_skatr[locker_room_girl_selected].leg_sock_color);

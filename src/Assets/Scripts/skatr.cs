@@ -163,7 +163,7 @@ public class skatr : MonoBehaviour
 		}
 		skr_mr = skr.GetComponentsInChildren<SkinnedMeshRenderer>();
 		skr_go = skr.GetComponentsInChildren<Transform>();
-		rad = 3.1415927f;
+		rad = Mathf.PI;
 		dir.x = Mathf.Cos(rad) * 1f;
 		dir.z = Mathf.Sin(rad) * 1f;
 		for (int index = 0; index < skr_mr.Length; index++)
@@ -782,15 +782,15 @@ public class skatr : MonoBehaviour
 
 	public float SetPositionAngle()
 	{
-		dir_position_angle = Mathf.Atan2(dir.z, dir.x) * 57.295776f;
+		dir_position_angle = Mathf.Atan2(dir.z, dir.x) * Mathf.Rad2Deg;
 		if (dir_position_angle < 0f)
 		{
 			dir_position_angle = 180f + (180f + dir_position_angle);
 		}
 		if (transform.position.x > STRAIGHTAWAY_POS)
 		{
-			scoring_position_holder = Mathf.Atan(transform.position.x / transform.position.z) * 57.295776f;
-			position_holder = Mathf.Atan((transform.position.x - STRAIGHTAWAY_POS) / transform.position.z) * 57.295776f;
+			scoring_position_holder = Mathf.Atan(transform.position.x / transform.position.z) * Mathf.Rad2Deg;
+			position_holder = Mathf.Atan((transform.position.x - STRAIGHTAWAY_POS) / transform.position.z) * Mathf.Rad2Deg;
 			if (transform.position.z < 0f)
 			{
 				scoring_angle = -1f * scoring_position_holder;
@@ -804,8 +804,8 @@ public class skatr : MonoBehaviour
 		}
 		else if (transform.position.x < -STRAIGHTAWAY_POS)
 		{
-			scoring_position_holder = Mathf.Atan(transform.position.x / transform.position.z) * 57.295776f;
-			position_holder = Mathf.Atan((transform.position.x + STRAIGHTAWAY_POS) / transform.position.z) * 57.295776f;
+			scoring_position_holder = Mathf.Atan(transform.position.x / transform.position.z) * Mathf.Rad2Deg;
+			position_holder = Mathf.Atan((transform.position.x + STRAIGHTAWAY_POS) / transform.position.z) * Mathf.Rad2Deg;
 			if (transform.position.z < 0f)
 			{
 				scoring_angle = 270f + (90f - scoring_position_holder);
@@ -819,7 +819,7 @@ public class skatr : MonoBehaviour
 		}
 		else
 		{
-			position_holder = Mathf.Atan(transform.position.x / transform.position.z) * 57.295776f;
+			position_holder = Mathf.Atan(transform.position.x / transform.position.z) * Mathf.Rad2Deg;
 			if (transform.position.x < 0f)
 			{
 				if (transform.position.z < 0f)
@@ -852,8 +852,8 @@ public class skatr : MonoBehaviour
 	{
 		if (pos.x > STRAIGHTAWAY_POS)
 		{
-			scoring_position_holder = Mathf.Atan(pos.x / pos.z) * 57.295776f;
-			position_holder = Mathf.Atan((pos.x - STRAIGHTAWAY_POS) / pos.z) * 57.295776f;
+			scoring_position_holder = Mathf.Atan(pos.x / pos.z) * Mathf.Rad2Deg;
+			position_holder = Mathf.Atan((pos.x - STRAIGHTAWAY_POS) / pos.z) * Mathf.Rad2Deg;
 			if (pos.z < 0f)
 			{
 				tmp_angle = -1f * position_holder;
@@ -865,8 +865,8 @@ public class skatr : MonoBehaviour
 		}
 		else if (pos.x < -STRAIGHTAWAY_POS)
 		{
-			scoring_position_holder = Mathf.Atan(pos.x / pos.z) * 57.295776f;
-			position_holder = Mathf.Atan((pos.x + STRAIGHTAWAY_POS) / pos.z) * 57.295776f;
+			scoring_position_holder = Mathf.Atan(pos.x / pos.z) * Mathf.Rad2Deg;
+			position_holder = Mathf.Atan((pos.x + STRAIGHTAWAY_POS) / pos.z) * Mathf.Rad2Deg;
 			if (pos.z < 0f)
 			{
 				tmp_angle = 270f + (90f - position_holder);
@@ -878,7 +878,7 @@ public class skatr : MonoBehaviour
 		}
 		else
 		{
-			position_holder = Mathf.Atan(pos.x / pos.z) * 57.295776f;
+			position_holder = Mathf.Atan(pos.x / pos.z) * Mathf.Rad2Deg;
 			if (pos.x < 0f)
 			{
 				if (pos.z < 0f)
@@ -1061,7 +1061,7 @@ public class skatr : MonoBehaviour
 				{
 					indicator_mr.enabled = true;
 				}
-				rad = 0.017453292f * position_angle;
+				rad = Mathf.Deg2Rad * position_angle;
 				rb.velocity = new Vector3(Mathf.Cos(rad) * 3f, 0f, Mathf.Sin(rad) * 3f);
 				rb.isKinematic = false;
 				sc.enabled = true;
@@ -1211,8 +1211,8 @@ public class skatr : MonoBehaviour
 				go_thrust = true;
 				auto_thrust = 0f;
 				dir = rb.velocity;
-				angle = Mathf.Atan2(dir.z, dir.x) * 57.29578f;
-				rad = 0.017453292f * (angle + steer + angle_fix);
+				angle = Mathf.Atan2(dir.z, dir.x) * Mathf.Rad2Deg;
+				rad = Mathf.Deg2Rad * (angle + steer + angle_fix);
 				force_direction.x = Mathf.Cos(rad) * (power / 2.5f);
 				force_direction.z = Mathf.Sin(rad) * (power / 2.5f);
 			}
@@ -1311,7 +1311,7 @@ public class skatr : MonoBehaviour
 			if (!is_down)
 			{
 				rb.AddForce(force_direction.x, force_direction.y, force_direction.z);
-				rad = 0.017453292f * transform.rotation.eulerAngles.y;
+				rad = Mathf.Deg2Rad * transform.rotation.eulerAngles.y;
 				skr_steer_rotation.x = Mathf.Cos(rad) * (steer * 20f + auto_steer);
 				skr_steer_rotation.z = Mathf.Sin(rad) * (steer * 20f + auto_steer);
 				if (Mathf.Abs(skr_steer_rotation.x) > 20f)
@@ -1414,7 +1414,7 @@ public class skatr : MonoBehaviour
 		{
 			cam_angle -= 360f;
 		}
-		rad = 0.017453292f * (cam_angle - 180f);
+		rad = Mathf.Deg2Rad * (cam_angle - 180f);
 		cam_pos.x = Mathf.Cos(rad) * 2f;
 		cam_pos.z = Mathf.Sin(rad) * 2f;
 		cam_pos.y = transform.position.y;
@@ -1500,8 +1500,8 @@ public class skatr : MonoBehaviour
 	public void Do_Whip()
 	{
 		dir = rb.velocity;
-		angle = Mathf.Atan2(dir.z, dir.x) * 57.29578f;
-		rad = 0.017453292f * (angle + steer);
+		angle = Mathf.Atan2(dir.z, dir.x) * Mathf.Rad2Deg;
+		rad = Mathf.Deg2Rad * (angle + steer);
 		force_direction.x = Mathf.Cos(rad) * rb.velocity.magnitude * 75f;
 		force_direction.z = Mathf.Sin(rad) * rb.velocity.magnitude * 75f;
 		rb.AddForce(force_direction.x, force_direction.y, force_direction.z);
@@ -1676,7 +1676,7 @@ public class skatr : MonoBehaviour
 		{
 			hit_timer -= Time.deltaTime;
 			hit_strength = hit_strength * hit_timer / (hit_timer + Time.deltaTime);
-			rad = 0.017453292f * hit_angle;
+			rad = Mathf.Deg2Rad * hit_angle;
 			shove.x = Mathf.Cos(rad) * (hit_strength * 0.1f);
 			shove.z = Mathf.Sin(rad) * (hit_strength * 0.1f);
 			shove.y = -8f;
@@ -1691,8 +1691,8 @@ public class skatr : MonoBehaviour
 	public void Thrust()
 	{
 		dir = rb.velocity;
-		angle = Mathf.Atan2(dir.z, dir.x) * 57.29578f;
-		rad = 0.017453292f * (angle + steer);
+		angle = Mathf.Atan2(dir.z, dir.x) * Mathf.Rad2Deg;
+		rad = Mathf.Deg2Rad * (angle + steer);
 		force_direction.x = Mathf.Cos(rad) * power * 0.9f * 0.99f;
 		force_direction.z = Mathf.Sin(rad) * power * 0.9f * 0.99f;
 		rb.AddForce(force_direction.x, force_direction.y, force_direction.z);
