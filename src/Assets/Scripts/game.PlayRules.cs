@@ -581,8 +581,8 @@ public partial class game : MonoBehaviour, IStoreListener
                         skater[other_t][x].do_plus_one = true;
                         scored[i][x] = true;
                         score[i]++;
-                        ui_score[i].text = string.Empty + score[i].ToString();
-                        ui_score_bg[i].text = string.Empty + score[i].ToString();
+                        ui_score[i].text = score[i].ToString();
+                        ui_score_bg[i].text = score[i].ToString();
 
                         if (i == 0)
                         {
@@ -648,8 +648,8 @@ public partial class game : MonoBehaviour, IStoreListener
 							skater[other_t][xx].do_plus_one = true;
 							scored[x][xx] = true;
 							score[x]++;
-							ui_score[x].text = string.Empty + score[x].ToString();
-							ui_score_bg[x].text = string.Empty + score[x].ToString();
+							ui_score[x].text = score[x].ToString();
+							ui_score_bg[x].text = score[x].ToString();
 
 							if (x == 0)
 							{
